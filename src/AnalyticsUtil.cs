@@ -15,6 +15,6 @@ public class AnalyticsUtil {
        
     }
 
-    public static void Event(string eventCategory, string eventAction, string eventLabel, long value) {
+    public static void Event(string eventCategory, string eventAction, string eventLabel, long value = 0) {
     }
 }

@@ -3,17 +3,6 @@ using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Extension;
 using System;
 
-// 구매완료 콜백 및 복원 Response
-public interface IapManagerFromImpl {
-	string GooglePlayPublicKey { get; }
-	void EnumProductName(Action<string, bool> f);
-	void OnIapInitialized();
-
-	void OnBeginPurchase(string productId);
-	void ProcessPurchase(string productId);
-	void OnPurchaseFailed(string productId);
-}
-
 internal class IapManagerImpl : IIapManagerImpl, IStoreListener {
 	private IapManagerFromImpl owner;
 	private IStoreController controller;

@@ -391,7 +391,7 @@ UfoLineInfoContext {
             {
                 var
                 idx =
-                Random .
+                UnityEngine.Random .
                 Range (
                 0 ,
                  GameValues .
@@ -462,7 +462,7 @@ UfoLineInfoContext {
              State ==
              UfoLineInfo .
              StateValue .
-             NoUfo )
+             None )
             {
                 if
                 ( showEntryCount >=
@@ -499,7 +499,7 @@ UfoLineInfoContext {
              State ==
              UfoLineInfo .
              StateValue .
-             NoUfo )
+             None )
             { failedNumbers .
                 RemoveAt (
                 0 ) ;

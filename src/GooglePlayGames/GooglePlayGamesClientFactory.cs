@@ -1,8 +1,6 @@
 using System;
 
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.OurUtils;
-using GooglePlayGames.Native.PInvoke;
 
 namespace GooglePlayGames {
     /// <summary>

@@ -3,10 +3,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class SceneLogic : MonoBehaviour {
+public class SceneScript : MonoBehaviour {
     public Canvas mainCanvas;
     public Canvas popupCanvas;
     public DialogUISystem dialogs;
+    public string bgmPath;
+    public float bgmVolume = 1f;
+
+    public static SceneScript Current { get; private set; }
 
     /// <summary>
     /// Keeps SaveData from running twice when focus loss, quit and destroy follow one another.
@@ -22,6 +26,8 @@ public class SceneLogic : MonoBehaviour {
     /// CanvasScaler and a sorting layer named Popup.
     /// </summary>
     protected virtual void Awake() {
+        Current = this;
+        LogHistory.StartRecording();
         if (popupCanvas == null) {
             GameObject popupCanvasObj = new GameObject();
             popupCanvasObj.name = "PopupCanvas";
@@ -60,6 +66,9 @@ public class SceneLogic : MonoBehaviour {
     }
 
     protected virtual void OnDestroy() {
+        if (ReferenceEquals(Current, this)) {
+            Current = null;
+        }
         if (!saveDataCalled) {
             SaveData();
         }
@@ -92,19 +101,23 @@ public class SceneLogic : MonoBehaviour {
         } else {
             Debug.LogError("EventSystem not found!");
         }
+
+        if (!string.IsNullOrEmpty(bgmPath)) {
+            AudioFx.PlayBgm(bgmPath, bgmVolume);
+        }
     }
 
     protected virtual void Update() {
         // Open dialogs get the first chance to handle the key; the scene's back action runs only
         // if none consumed it.
         if (Input.GetKeyDown(KeyCode.Escape)) {
-            if (!OnEscapeKey()) {
+            if (!OnDialogEscapeKey()) {
                 OnBackBtn();
             }
         }
     }
 
-    protected virtual bool OnEscapeKey() {
+    protected virtual bool OnDialogEscapeKey() {
         if (dialogs != null && dialogs.CurrentDialog != null) {
             dialogs.HideDialog();
             return true;
@@ -112,7 +125,13 @@ public class SceneLogic : MonoBehaviour {
         return false;
     }
 
-    public virtual void OnBackBtn() {}
+    public virtual void OnBackBtn() {
+        OnEscapeKey();
+    }
+
+    public virtual void OnEscapeKey() {}
+
+    public virtual void OnIapInitialized() {}
 
     /// <summary>
     /// Overrides must call this base method, or the flag stays false and saves repeat.

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Keeps the log messages of the running app, oldest first, for the debug screens. Recording
+/// starts with the first use of Instance (every SceneScript touches it in Awake).
+/// </summary>
+public class LogHistory {
+    public struct Entry {
+        public string condition;
+        public string stackTrace;
+        public LogType type;
+    }
+
+    /// <summary>
+    /// Older entries are dropped beyond this count.
+    /// </summary>
+    public static readonly int MaxCount = 1000;
+
+    static LogHistory instance;
+
+    List<Entry> entries = new List<Entry>();
+
+    public static LogHistory Instance {
+        get {
+            if (instance == null) {
+                instance = new LogHistory();
+                Application.logMessageReceived += instance.OnLogMessageReceived;
+            }
+            return instance;
+        }
+    }
+
+    public static void StartRecording() {
+        if (instance == null) {
+            instance = Instance;
+        }
+    }
+
+    public int Count {
+        get { return entries.Count; }
+    }
+
+    public Entry this[int index] {
+        get { return entries[index]; }
+    }
+
+    public void Clear() {
+        entries.Clear();
+    }
+
+    void OnLogMessageReceived(string condition, string stackTrace, LogType type) {
+        if (entries.Count >= MaxCount) {
+            entries.RemoveAt(0);
+        }
+        Entry e;
+        e.condition = condition;
+        e.stackTrace = stackTrace;
+        e.type = type;
+        entries.Add(e);
+    }
+}

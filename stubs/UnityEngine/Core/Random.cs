@@ -1,0 +1,17 @@
+// Stands in for UnityEngine.Random (seedable; Range(int, int) excludes max).
+namespace UnityEngine {
+    public static class Random {
+        static System.Random s_Random = new System.Random();
+
+        public static void InitState(int seed) { s_Random = new System.Random(seed); }
+
+        public static float value { get { return (float)s_Random.NextDouble(); } }
+
+        public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
+
+        public static int Range(int min, int max) {
+            if (max <= min) return min;
+            return s_Random.Next(min, max);
+        }
+    }
+}
