@@ -5,6 +5,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 static class MainScenes {
+    // StartScene.enableAuCheck as set in the editor: off, unless the program is started with --au-check.
+    public static bool EnableAuCheck = false;
+
     public static void Register() {
         EngineHost.RegisterScene("Start", BuildStart);
         EngineHost.RegisterScene(LoadingScene.sceneName, BuildLoading);
@@ -43,6 +46,7 @@ static class MainScenes {
         scene.mainCanvas = canvas;
         scene.msgText = msgText;
         scene.exitBtn = exitBtn;
+        scene.enableAuCheck = EnableAuCheck;
     }
 
     // Loading: a short in-between scene with a label.

@@ -1,7 +1,8 @@
 // Host program (not a stand-in): registers the scenes and prefabs, loads "Start", then runs frames at
 // a fixed step and passes the player's actions, read from standard input one a line, to the game.
 //
-//   dotnet run --project example [-- --save <folder>]      (or env GAME_SAVE_DIR; default ./save)
+//   dotnet run --project example [-- --save <folder>] [--au-check]
+//   (or env GAME_SAVE_DIR, default ./save; GAME_AU_CHECK=1 builds Start with its licence check on)
 //
 // Commands: wait <seconds> | click <name> | drag <name> x1 y1 x2 y2 | tap <name> x y | escape |
 //           show | load <scene> | quit | # comment
@@ -20,7 +21,9 @@ static class Program {
     static int Main(string[] args) {
         string saveDir = Environment.GetEnvironmentVariable("GAME_SAVE_DIR");
         for (int i = 0; i < args.Length; ++i) {
-            if ((args[i] == "--save" || args[i] == "-s") && i + 1 < args.Length) {
+            if (args[i] == "--au-check") {
+                MainScenes.EnableAuCheck = true;
+            } else if ((args[i] == "--save" || args[i] == "-s") && i + 1 < args.Length) {
                 saveDir = args[++i];
             } else if (args[i] == "--help" || args[i] == "-h") {
                 PrintHelp();
@@ -28,6 +31,9 @@ static class Program {
             } else {
                 saveDir = args[i];
             }
+        }
+        if (Environment.GetEnvironmentVariable("GAME_AU_CHECK") == "1") {
+            MainScenes.EnableAuCheck = true;
         }
         if (string.IsNullOrEmpty(saveDir)) {
             saveDir = "save";
@@ -64,10 +70,12 @@ static class Program {
     }
 
     static void PrintHelp() {
-        Console.WriteLine("usage: dotnet run --project example [-- --save <folder>] < actions.txt");
+        Console.WriteLine("usage: dotnet run --project example [-- --save <folder>] [--au-check] < actions.txt");
+        Console.WriteLine("  --save <folder>  where PlayerPrefs.txt is kept (or GAME_SAVE_DIR; default ./save)");
+        Console.WriteLine("  --au-check       the Start scene's licence check turned on (or GAME_AU_CHECK=1)");
         Console.WriteLine("commands, one a line:");
         Console.WriteLine("  wait <seconds>               run frames for that long (1/60 s each)");
-        Console.WriteLine("  click <name>                 click the active Button (or flip the Toggle) named so");
+        Console.WriteLine("  click <name>                 click the active, on-screen Button (or flip the Toggle) named so");
         Console.WriteLine("  drag <name> x1 y1 x2 y2      drag on the named object, screen pixels, origin bottom left");
         Console.WriteLine("  tap <name> x y               pointer click on the named object");
         Console.WriteLine("  escape                       press the back key");
@@ -177,6 +185,10 @@ static class Program {
                 Console.WriteLine("button '" + name + "' is not interactable");
                 return;
             }
+            if (OffScreenUp(btn.transform)) {
+                Console.WriteLine("button '" + name + "' is off screen");
+                return;
+            }
             btn.onClick.Invoke();
             Frame();
             return;
@@ -254,7 +266,7 @@ static class Program {
 
     // Prints the scene's name, then its active texts, buttons and toggles, indented by hierarchy.
     static void Show() {
-        Console.WriteLine("scene: " + SceneName());
+        Console.WriteLine("scene: " + Application.loadedLevelName);
         var roots = new List<Transform>();
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>()) {
             if (t != null && t.parent == null && t.gameObject.activeInHierarchy) {
@@ -264,20 +276,13 @@ static class Program {
         foreach (var root in roots) {
             ShowTree(root, 1);
         }
-    }
-
-    // The loaded scene's name: Unity's Application.loadedLevelName where the stand-in offers it, else
-    // the stand-in's own record of the last scene built.
-    static string SceneName() {
-        var type = typeof(Application);
-        var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic
-            | System.Reflection.BindingFlags.Static;
-        var prop = type.GetProperty("loadedLevelName", flags);
-        if (prop != null) {
-            return (string)prop.GetValue(null);
+        // Nothing is heard here: what each playing AudioSource would play is printed instead.
+        foreach (var src in UnityEngine.Object.FindObjectsOfType<AudioSource>()) {
+            if (src != null && src.isPlaying && src.clip != null) {
+                Console.WriteLine("  (sound) " + src.gameObject.name + " plays " + src.clip.name
+                    + (src.loop ? " looped" : "") + ", volume " + src.volume.ToString("0.00", CultureInfo.InvariantCulture));
+            }
         }
-        var field = type.GetField("s_LoadedLevelName", flags);
-        return field != null ? (string)field.GetValue(null) : "?";
     }
 
     static void ShowTree(Transform t, int depth) {
@@ -285,6 +290,13 @@ static class Program {
             return;
         }
         string indent = new string(' ', depth * 2);
+        if (OffScreen(t)) {
+            if (t.GetComponent<Button>() != null || t.GetComponent<Toggle>() != null
+                || t.GetComponent<Text>() != null || HasContent(t)) {
+                Console.WriteLine(indent + t.name + " (off screen)");
+            }
+            return;   // slid away (e.g. a hidden panel): its contents are not listed
+        }
         var btn = t.GetComponent<Button>();
         var toggle = t.GetComponent<Toggle>();
         var text = t.GetComponent<Text>();
@@ -298,19 +310,50 @@ static class Program {
             return;   // its labels are shown inline
         }
         if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) {
-            Console.WriteLine(indent + t.name + ": \"" + OneLine(text.text) + "\"");
+            Console.WriteLine(indent + t.name + ": \"" + OneLine(text.text) + "\"" + ColorNote(text.color));
             printed = true;
         }
-        bool hasContent = printed || HasContent(t);
+        bool popup = t.GetComponent<PopupUI>() != null;
+        bool hasContent = printed || popup || HasContent(t);
         if (!hasContent) {
             return;
         }
         if (!printed) {
-            Console.WriteLine(indent + t.name);
+            Console.WriteLine(indent + t.name + (popup ? " [popup]" : ""));
         }
         for (int i = 0; i < t.childCount; ++i) {
             ShowTree(t.GetChild(i), depth + 1);
         }
+    }
+
+    // True for a UI element whose centre lies outside the screen (UI panels hide by sliding away).
+    static bool OffScreen(Transform t) {
+        if (t.GetComponent<RectTransform>() == null) {
+            return false;
+        }
+        Canvas canvas = null;
+        for (var p = t; p != null; p = p.parent) {
+            var c = p.GetComponent<Canvas>();
+            if (c != null) {
+                canvas = c;
+            }
+        }
+        if (canvas == null) {
+            return false;
+        }
+        Camera cam = canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.worldCamera;
+        var sp = RectTransformUtility.WorldToScreenPoint(cam, t.position);
+        return sp.x < 0 || sp.y < 0 || sp.x > Screen.width || sp.y > Screen.height;
+    }
+
+    // True when t or one of its parents is off screen.
+    static bool OffScreenUp(Transform t) {
+        for (var p = t; p != null; p = p.parent) {
+            if (OffScreen(p)) {
+                return true;
+            }
+        }
+        return false;
     }
 
     // True when an active Text, Button or Toggle lies below t.
@@ -321,7 +364,7 @@ static class Program {
                 continue;
             }
             var text = c.GetComponent<Text>();
-            if (c.GetComponent<Button>() != null || c.GetComponent<Toggle>() != null
+            if (c.GetComponent<Button>() != null || c.GetComponent<Toggle>() != null || c.GetComponent<PopupUI>() != null
                 || (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) || HasContent(c)) {
                 return true;
             }
@@ -350,7 +393,14 @@ static class Program {
         }
     }
 
+    // " (red)" for a red text (how the game marks an error), else nothing.
+    static string ColorNote(Color c) {
+        return c.r > 0.9f && c.g < 0.1f && c.b < 0.1f ? " (red)" : "";
+    }
+
+    // The text on one line, cut after 300 characters.
     static string OneLine(string s) {
-        return s.Replace("\r", "").Replace("\n", "\\n");
+        s = s.Replace("\r", "").Replace("\n", "\\n");
+        return s.Length > 300 ? s.Substring(0, 300) + "... (" + s.Length + " chars)" : s;
     }
 }

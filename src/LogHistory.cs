@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the log messages of the running app, oldest first, for the debug screens. Recording
-/// starts with the first use of Instance (every SceneScript touches it in Awake).
+/// starts with StartRecording or the first use of Instance (every SceneScript's Awake calls
+/// StartRecording).
 /// </summary>
 public class LogHistory {
     public struct Entry {
@@ -23,17 +24,18 @@ public class LogHistory {
 
     public static LogHistory Instance {
         get {
-            if (instance == null) {
-                instance = new LogHistory();
-                Application.logMessageReceived += instance.OnLogMessageReceived;
-            }
+            StartRecording();
             return instance;
         }
     }
 
+    /// <summary>
+    /// Starts listening to Application.logMessageReceived; later calls do nothing.
+    /// </summary>
     public static void StartRecording() {
         if (instance == null) {
-            instance = Instance;
+            instance = new LogHistory();
+            Application.logMessageReceived += instance.OnLogMessageReceived;
         }
     }
 

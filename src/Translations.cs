@@ -25,6 +25,7 @@ public class Translations : MonoBehaviour
 
     void Init()
     {
+        LoadData(Application.systemLanguage);
     }
 
     TranslationsData data = new TranslationsData();
@@ -65,6 +66,7 @@ public class Translations : MonoBehaviour
             return;
         }
         data.LoadFromString(textAsset.text);
+        FireOnUpdated();
     }
 
     public void LoadData(SystemLanguage lang, string url, bool fromInternet)

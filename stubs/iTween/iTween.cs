@@ -120,7 +120,8 @@ public class iTween : MonoBehaviour {
             }
             started = true;
             startPosition = isLocal ? transform.localPosition : transform.position;
-            elapsed = 0;
+            // The part of this frame that is past the delay already counts.
+            elapsed = -delay;
         } else {
             elapsed += Time.deltaTime;
         }

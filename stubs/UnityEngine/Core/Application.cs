@@ -33,6 +33,7 @@ namespace UnityEngine {
 
         internal static string s_PersistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "save");
         internal static string s_LoadedLevelName = "";
+        public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
         public static event LogCallback logMessageReceived;
 
