@@ -140,8 +140,8 @@ static class PlayScenes {
         var background = BuildBackground();
         var physics = BuildWalls();
         var ufoRoot = SceneKit.Obj("Ufos");
-        var ufo1 = BuildUfo("Ufo1", ufoRoot.transform, FirstUfoPos);
-        var ufo2 = BuildUfo("Ufo2", ufoRoot.transform, SecondUfoPos);
+        var ufo1 = BuildUfo("Ufo1", ufoRoot.transform, FirstUfoPos, cam);
+        var ufo2 = BuildUfo("Ufo2", ufoRoot.transform, SecondUfoPos, cam);
         var radio1 = BuildRadio("Radio1", ufoRoot.transform, FirstUfoPos);
         var flyAway = SceneKit.Obj("FlyAwayTarget", ufoRoot.transform);
         flyAway.transform.localPosition = new Vector3(0f, 12f, 0);
@@ -243,8 +243,9 @@ static class PlayScenes {
     }
 
     // A saucer: kinematic body, box collider, body sprite, a light that steps along five spots
-    // (Light to LightNext is one step), and its order number on a small world-space canvas.
-    static UfoControl BuildUfo(string name, Transform parent, Vector3 pos) {
+    // (Light to LightNext is one step), and its order number on a small world-space canvas (its
+    // event camera the main camera).
+    static UfoControl BuildUfo(string name, Transform parent, Vector3 pos, Camera cam) {
         var go = SceneKit.Obj(name, parent);
         go.transform.localPosition = pos;
         var body = go.AddComponent<Rigidbody2D>();
@@ -258,7 +259,9 @@ static class PlayScenes {
         lightNext.transform.localPosition = new Vector3(-0.2f, 0.05f, 0);
 
         var labelCanvasGo = SceneKit.UiObj("UfoCanvas", go.transform);
-        labelCanvasGo.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+        var labelCanvas = labelCanvasGo.AddComponent<Canvas>();
+        labelCanvas.renderMode = RenderMode.WorldSpace;
+        labelCanvas.worldCamera = cam;
         labelCanvasGo.transform.localScale = Vector3.one / CanvasUnitsPerWorldUnit;
         SceneKit.Place(labelCanvasGo.transform, 0, 0, 120, 50);
         var label = TextCtrl("UfoText", labelCanvasGo.transform, string.Empty, 40);

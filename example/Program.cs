@@ -206,8 +206,10 @@ static class Program {
         Console.WriteLine("no active button or toggle named '" + name + "'");
     }
 
+    // The EventTrigger on the named object or, as Unity's events bubble up, on its nearest parent.
     static EventTrigger FindTrigger(string name) {
-        var trigger = FindActive<EventTrigger>(name);
+        var target = FindActive<Transform>(name);
+        var trigger = target != null ? target.GetComponentInParent<EventTrigger>() : null;
         if (trigger == null) {
             Console.WriteLine("no active object named '" + name + "' with an EventTrigger");
         }

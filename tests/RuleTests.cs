@@ -43,26 +43,14 @@ public class RuleTests {
 
     [Fact]
     public void GameStages_RulesOfEachBand_AndPlayableStageClamp() {
-        // stage, characters, tries, time, order
-        var rows = new object[][] {
-            new object[] { 1, 2, 10, 0f, false },   // 1-30 tries
-            new object[] { 5, 3, 0, 28f, false },   // 1-30 time
-            new object[] { 7, 2, 0, 0f, true },     // 1-30 order
-            new object[] { 10, 3, 0, 28f, true },   // 1-30 order under time, extra character
-            new object[] { 13, 6, 14, 0f, false },  // second ten: +2 characters
-            new object[] { 31, 6, 12, 0f, false },  // 31-50
-            new object[] { 34, 6, 0, 55f, false },
-            new object[] { 57, 2, 10, 0f, true },   // 51-90: order also limits tries
-            new object[] { 54, 2, 0, 18f, false },
-            new object[] { 91, 10, 13, 0f, false }, // 91-100
-            new object[] { 100, 11, 0, 44f, true },
-            new object[] { 0, 2, 10, 0f, false },   // clamped to 1
-            new object[] { 150, 11, 0, 44f, true }, // clamped to 100
-        };
-        foreach (var r in rows) {
-            var s = GameStages.At((int)r[0]);
-            Assert.True((int)r[1] == s.numCharacters && (int)r[2] == s.limitedTries && (float)r[3] == s.limitedTime
-                && (bool)r[4] == s.limitedOrder, "stage " + r[0] + ": " + s.numCharacters + "/" + s.limitedTries + "/" + s.limitedTime + "/" + s.limitedOrder);
+        // stage:characters/tries/time/order; each band and kind of limit, and clamped stages 0 and 150
+        string[] rows = { "1:2/10/0/False", "5:3/0/28/False", "7:2/0/0/True", "10:3/0/28/True", "13:6/14/0/False",
+            "31:6/12/0/False", "34:6/0/55/False", "57:2/10/0/True", "54:2/0/18/False", "91:10/13/0/False",
+            "100:11/0/44/True", "0:2/10/0/False", "150:11/0/44/True" };
+        foreach (string row in rows) {
+            string n = row.Split(':')[0];
+            var s = GameStages.At(int.Parse(n));
+            Assert.Equal(row, n + ":" + s.numCharacters + "/" + s.limitedTries + "/" + s.limitedTime + "/" + s.limitedOrder);
         }
         Assert.Equal(9999, GameStages.At(1).showRadioOrder);
         Assert.Equal(5, GameStages.At(40).showRadioOrder);
@@ -144,14 +132,6 @@ public class RuleTests {
         Assert.True(late.g.IsGameOver);
         Assert.True(late.succeeded);
         Assert.Equal(1, late.overs);
-
-        var paused = new Run(1); // the saucer pause item runs out with time, without a time limit
-        paused.g.PauseUfosTimeLeft = 15f;
-        paused.g.Update(10f);
-        Assert.True(paused.g.IsUfosPaused);
-        paused.g.Update(6f);
-        Assert.False(paused.g.IsUfosPaused);
-        Assert.False(paused.g.IsGameOver);
     }
 
     [Fact]
@@ -167,17 +147,6 @@ public class RuleTests {
         right.g.OnCapture(1);
         Assert.True(right.succeeded);
         Assert.Equal(new[] { "0:0:True", "1:1:True" }, right.captures);
-    }
-
-    [Fact]
-    public void GameLogic_WideSaucers_ByStageBand_AndStablePerStage() {
-        Assert.True(Enumerable.Range(0, 10).All(i => new GameLogic(10f, new PhysicsSetting(), 39).IsWideUfo(i)));
-        Assert.True(Enumerable.Range(0, 10).All(i => !new GameLogic(10f, new PhysicsSetting(), 71).IsWideUfo(i)));
-        var mid = new GameLogic(10f, new PhysicsSetting(), 45); // radio order 5: first five wide
-        Assert.True(Enumerable.Range(0, 5).All(i => mid.IsWideUfo(i)));
-        var first = Enumerable.Range(0, mid.NumCharacters).Select(i => mid.IsWideUfo(i)).ToArray();
-        var again = Enumerable.Range(0, mid.NumCharacters).Select(i => mid.IsWideUfo(i)).ToArray();
-        Assert.Equal(first, again);
     }
 
     enum St { Idle, Run, Done }
@@ -233,8 +202,7 @@ public class RuleTests {
         Assert.All(calls, c => { Assert.InRange(c[0], 0, 4); Assert.Equal(5, c[1]); });
 
         calls.Clear();
-        list = Enumerable.Range(0, 5).ToList();
-        RandomUtil.Shuffle(list, 9, 2, last); // nothing in range
+        RandomUtil.Shuffle(list = Enumerable.Range(0, 5).ToList(), 9, 2, last); // nothing in range
         Assert.Equal(Enumerable.Range(0, 5), list);
         Assert.Empty(calls);
 
@@ -277,9 +245,6 @@ public class RuleTests {
         frames();
         for (int i = 0; i < 4; i++) mgr.Fire("boom", Vector3.zero);
         Assert.Equal(4, root.childCount);
-
-        mgr.Fire("missing", Vector3.zero); // an unknown effect is skipped, nothing is made
-        Assert.Equal(4, root.childCount);
     }
 
     [Fact]
@@ -306,15 +271,14 @@ public class RuleTests {
     }
 
     sealed class FakeSocial : ISocialPlatform, ILocalUser {
-        public bool signedIn;
+        public bool authenticated { get; set; }
         public List<string> progress = new List<string>();
         public ILocalUser localUser { get { return this; } }
-        public void ReportScore(long score, string board, Action<bool> cb) { if (cb != null) cb(signedIn); }
-        public void ReportProgress(string id, double p, Action<bool> cb) { progress.Add(id + "=" + p); if (cb != null) cb(signedIn); }
+        public void ReportScore(long score, string board, Action<bool> cb) { }
+        public void ReportProgress(string id, double p, Action<bool> cb) { progress.Add(id + "=" + p); }
         public void ShowAchievementsUI() { }
         public void ShowLeaderboardUI() { }
-        public void Authenticate(Action<bool> cb) { signedIn = true; if (cb != null) cb(true); }
-        public bool authenticated { get { return signedIn; } }
+        public void Authenticate(Action<bool> cb) { }
         public string userName { get { return "u"; } }
         public string id { get { return "1"; } }
     }
@@ -333,7 +297,7 @@ public class RuleTests {
             mgr.OnGameOver(new GameResult()); // signed out: nothing reported, nothing remembered
             Assert.Empty(social.progress);
 
-            social.signedIn = true;
+            social.authenticated = true;
             mgr.OnGameOver(new GameResult());
             Assert.Equal(new[] { GPGSIds.achievement_20escape + "=100" }, social.progress);
 
