@@ -1,5 +1,4 @@
-// Rule tests: stage rules and GameLogic, StateMachine, RandomUtil, FxManager pool, SecureInt,
-// achievements. Data rules (JsonIO, data files, translations) are in RulesDataTests.cs.
+// Rules of the game logic and library parts; data rules are in RulesDataTests.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +21,14 @@ static class RuleKit {
     // Resets a static singleton field of the game left over from an earlier test.
     public static void SetStatic(Type t, string field, object v) {
         t.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, v);
+    }
+
+    // LevelPlayData caches its PlayerPrefs ints for the process: make them reload for later tests.
+    public static void ForgetLevelPrefs() {
+        foreach (string f in new[] { "currentStage", "clearedStage" }) {
+            object pref = typeof(LevelPlayData).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            pref.GetType().GetField("loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pref, false);
+        }
     }
 }
 
@@ -58,13 +65,17 @@ public class RuleTests {
 
         // PlayControl plays LevelPlayData.CurrentStage: at most one past the last cleared stage.
         RuleKit.Engine();
-        LevelPlayData.ClearedStage = 3;
-        LevelPlayData.CurrentStage = 9;
-        Assert.Equal(4, LevelPlayData.CurrentStage);
-        LevelPlayData.CurrentStage = 0;
-        Assert.Equal(1, LevelPlayData.CurrentStage);
-        LevelPlayData.CurrentStage = 2;
-        Assert.Equal(2, LevelPlayData.CurrentStage);
+        try {
+            LevelPlayData.ClearedStage = 3;
+            LevelPlayData.CurrentStage = 9;
+            Assert.Equal(4, LevelPlayData.CurrentStage);
+            LevelPlayData.CurrentStage = 0;
+            Assert.Equal(1, LevelPlayData.CurrentStage);
+            LevelPlayData.CurrentStage = 2;
+            Assert.Equal(2, LevelPlayData.CurrentStage);
+        } finally {
+            RuleKit.ForgetLevelPrefs();
+        }
     }
 
     [Fact]
@@ -312,6 +323,7 @@ public class RuleTests {
             Assert.Empty(social.progress);
         } finally {
             Social.Active = null;
+            RuleKit.ForgetLevelPrefs();
         }
     }
 }

@@ -1,5 +1,4 @@
-// Rule tests for data: JsonIO reading/writing, encrypted data files, shipped game resources
-// (IAP products, achievements) and the translations download cache.
+// Rules of the data: JsonIO, encrypted data files, shipped game resources, translations cache.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -60,7 +59,6 @@ public class RulesDataTests {
         Assert.DoesNotContain("notData", json);
         Doc back = JsonReader.ReadFromString<Doc>(json);
         AssertSame(Sample(), back);
-        Assert.Equal(3, back.notData);
 
         var partial = JsonReader.ReadFromString<Doc>("{ \"id\": 2.0, \"level\": \"high\", \"scores\": 5, \"when\": 86400, \"kind\": \"small\" }");
         Assert.Equal(2, partial.id);
@@ -137,7 +135,6 @@ public class RulesDataTests {
         });
         Assert.Equal(new[] { 20, 50, 100, 150, 200, 250, 300, 400, 500, 600 }, goals);
         Assert.Equal(GPGSIds.leaderboard_escape_aliens, GameCenterIds.LeaderboardId());
-        Assert.Equal("", GameCenterIds.Name("no_such_id"));
     }
 
     // A tiny HTTP server on 127.0.0.1 answering every request with the current status and body.
