@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -82,5 +83,49 @@ public class PlayJobTests {
         string output = Host.Run(save, ToStage + misses + "wait 3; click AgainBtn; wait 1; " + misses + "wait 3");
         Assert.Contains("signed in", output);
         Assert.Contains("ReportScore 2 to", Host.After(output, "click AgainBtn"));
+    }
+
+    // In-process, with the host's Play scene, for what a player cannot reach by scripted input.
+    static void LoadPlay() {
+        RuleKit.Engine();
+        Prefabs.Register();
+        PlayScenes.Register();
+        EngineHost.LoadScene("Play");
+        for (int i = 0; i < 60; ++i) {
+            EngineHost.RunFrame(1 / 60f);
+        }
+    }
+
+    [Fact]
+    public void ApprovedPurchaseAddsTheProductsItemsAndClosesThePopup() {
+        LoadPlay();
+        AdsHelper.Initialize();
+        var popup = UnityEngine.Object.FindObjectOfType<PlayUI>().getItemPopup;
+        popup.Show();
+        int before = LevelPlayData.GameItemCount;
+        UnityEngine.Purchasing.StandardPurchasingModule.TestApprovePurchases = true;
+        try {
+            popup.itemListUI.transform.Find("ItemRow2").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        } finally {
+            UnityEngine.Purchasing.StandardPurchasingModule.TestApprovePurchases = false;
+        }
+        Assert.Equal(before + 12, LevelPlayData.GameItemCount);
+        Assert.False(popup.IsPopupActive);
+    }
+
+    [Fact]
+    public void WinningTheLastStagePlaysTheEnding() {
+        // Stage 100 cannot be won by scripted drags.
+        LoadPlay();
+        var ending = UnityEngine.Object.FindObjectOfType<EndingUI>().GetComponent<CanvasGroup>();
+        Assert.Equal(0f, ending.alpha);
+        GameData.Instance.lastGameResult = new LastGameResult { Result = new GameResult { Succeeded = true, Stage = 100 } };
+        UnityEngine.Object.FindObjectOfType<PlayScene>().OnGameOver();
+        for (int i = 0; i < 60; ++i) {
+            EngineHost.RunFrame(1 / 60f);
+        }
+        Assert.Equal(1f, ending.alpha);
+        Assert.Equal(100, LevelPlayData.ClearedStage);
+        RuleKit.ForgetLevelPrefs();
     }
 }

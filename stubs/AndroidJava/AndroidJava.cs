@@ -4,10 +4,6 @@ using System;
 
 namespace UnityEngine {
     public class AndroidJavaObject : IDisposable {
-        public AndroidJavaObject(string className, params object[] args) {
-            throw NoJavaVm(className);
-        }
-
         internal AndroidJavaObject(string className, bool isClass) {
             throw NoJavaVm(className);
         }

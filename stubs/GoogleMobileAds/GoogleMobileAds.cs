@@ -1,8 +1,8 @@
 // Stand-in for the Google Mobile Ads plugin (namespace GoogleMobileAds.Api: MobileAds, AdRequest,
 // AdSize, AdPosition, InterstitialAd, RewardBasedVideoAd, Reward, AdFailedToLoadEventArgs,
 // CustomNativeEventArgs). An ad service: an ad loads at once (OnAdLoaded is raised inside LoadAd), and
-// Show opens and closes it at once (OnAdOpening, then for a rewarded video OnAdStarted and OnAdRewarded,
-// then OnAdClosed, all inside Show). A shown ad must be loaded again.
+// Show opens and closes it at once (for a rewarded video OnAdRewarded, then OnAdClosed, all inside
+// Show). A shown ad must be loaded again.
 using System;
 using UnityEngine;
 
@@ -14,20 +14,10 @@ namespace GoogleMobileAds.Api {
     }
 
     public class AdRequest {
-        public const string TestDeviceSimulator = "SIMULATOR";
-
         private AdRequest() {
         }
 
         public class Builder {
-            public Builder AddTestDevice(string deviceId) {
-                return this;
-            }
-
-            public Builder AddKeyword(string keyword) {
-                return this;
-            }
-
             public AdRequest Build() {
                 return new AdRequest();
             }
@@ -35,26 +25,9 @@ namespace GoogleMobileAds.Api {
     }
 
     public class AdSize {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize SmartBanner = new AdSize(0, 0);
-
-        public AdSize(int width, int height) {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
     }
 
     public enum AdPosition {
-        Top,
-        Bottom,
-        TopLeft,
-        TopRight,
-        BottomLeft,
-        BottomRight,
-        Center
     }
 
     public class AdFailedToLoadEventArgs : EventArgs {
@@ -75,9 +48,7 @@ namespace GoogleMobileAds.Api {
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public InterstitialAd(string adUnitId) {
             this.adUnitId = adUnitId;
@@ -102,9 +73,6 @@ namespace GoogleMobileAds.Api {
             }
             loaded = false;
             Debug.Log("GoogleMobileAds: interstitial " + adUnitId + " opens");
-            if (OnAdOpening != null) {
-                OnAdOpening(this, EventArgs.Empty);
-            }
             Debug.Log("GoogleMobileAds: interstitial " + adUnitId + " closes");
             if (OnAdClosed != null) {
                 OnAdClosed(this, EventArgs.Empty);
@@ -124,11 +92,8 @@ namespace GoogleMobileAds.Api {
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         private RewardBasedVideoAd() {
         }
@@ -157,12 +122,6 @@ namespace GoogleMobileAds.Api {
             }
             loaded = false;
             Debug.Log("GoogleMobileAds: rewarded video " + adUnitId + " opens");
-            if (OnAdOpening != null) {
-                OnAdOpening(this, EventArgs.Empty);
-            }
-            if (OnAdStarted != null) {
-                OnAdStarted(this, EventArgs.Empty);
-            }
             var reward = new Reward() { Type = "reward", Amount = 1 };
             Debug.Log("GoogleMobileAds: rewarded video " + adUnitId + " rewards " + reward.Amount + " " + reward.Type);
             if (OnAdRewarded != null) {

@@ -11,26 +11,16 @@ namespace GooglePlayGames.BasicApi {
     public struct PlayGamesClientConfiguration {
         public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
 
-        private readonly bool enableSavedGames;
-
         private PlayGamesClientConfiguration(Builder builder) {
-            this.enableSavedGames = builder.HasEnableSaveGames();
         }
 
         public class Builder {
-            private bool enableSaveGames = false;
-
             public Builder EnableSavedGames() {
-                enableSaveGames = true;
                 return this;
             }
 
             public PlayGamesClientConfiguration Build() {
                 return new PlayGamesClientConfiguration(this);
-            }
-
-            internal bool HasEnableSaveGames() {
-                return enableSaveGames;
             }
         }
     }
@@ -63,11 +53,9 @@ namespace GooglePlayGames {
     public class PlayGamesPlatform : ISocialPlatform {
         private static volatile PlayGamesPlatform sInstance = null;
 
-        private readonly PlayGamesClientConfiguration configuration;
         private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
-        private PlayGamesPlatform(PlayGamesClientConfiguration configuration) {
-            this.configuration = configuration;
+        private PlayGamesPlatform() {
         }
 
         public static bool DebugLogEnabled { get; set; }
@@ -86,7 +74,7 @@ namespace GooglePlayGames {
                 Debug.Log("PlayGamesPlatform already initialized. Ignoring this call.");
                 return;
             }
-            sInstance = new PlayGamesPlatform(configuration);
+            sInstance = new PlayGamesPlatform();
         }
 
         public static PlayGamesPlatform Activate() {
@@ -97,16 +85,7 @@ namespace GooglePlayGames {
             return Instance;
         }
 
-        /// <summary>Test hook (not part of the plugin): forgets the instance, signed out.</summary>
-        public static void ResetForTests() {
-            sInstance = null;
-        }
-
         public ILocalUser localUser { get { return user; } }
-
-        public void Authenticate(Action<bool> callback) {
-            user.Authenticate(callback);
-        }
 
         public bool IsAuthenticated() {
             return user.authenticated;

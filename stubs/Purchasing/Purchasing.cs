@@ -22,30 +22,18 @@ namespace UnityEngine.Purchasing.Extension {
 namespace UnityEngine.Purchasing {
     public enum ProductType {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseProcessingResult {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public interface IStoreListener {
@@ -58,7 +46,6 @@ namespace UnityEngine.Purchasing {
     public interface IStoreController {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IExtensionProvider {
@@ -83,11 +70,9 @@ namespace UnityEngine.Purchasing {
 
     public class ProductDefinition {
         public string id { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, ProductType type) {
+        public ProductDefinition(string id) {
             this.id = id;
-            this.type = type;
         }
     }
 
@@ -151,11 +136,7 @@ namespace UnityEngine.Purchasing {
     }
 
     public class StandardPurchasingModule : IPurchasingModule {
-        /// <summary>
-        /// Test hook (not part of Unity IAP): while true, InitiatePurchase approves the purchase and
-        /// calls the listener's ProcessPurchase. Default false: the store is unpaid and every purchase
-        /// fails with PaymentDeclined. Only tests set it.
-        /// </summary>
+        /// <summary>Test hook (not Unity IAP's): while true a purchase goes through. Only tests set it.</summary>
         public static bool TestApprovePurchases = false;
 
         private static StandardPurchasingModule instance;
@@ -181,13 +162,9 @@ namespace UnityEngine.Purchasing {
 
         internal List<ProductDefinition> ProductList { get { return productList; } }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type) {
-            return AddProduct(id, type, null);
-        }
-
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs) {
             productList.RemoveAll(p => p.id == id);
-            productList.Add(new ProductDefinition(id, type));
+            productList.Add(new ProductDefinition(id));
             return this;
         }
 
@@ -199,10 +176,7 @@ namespace UnityEngine.Purchasing {
         }
 
         private class GooglePlayConfiguration : IGooglePlayConfiguration {
-            public string publicKey;
-
             public void SetPublicKey(string key) {
-                publicKey = key;
             }
         }
     }
@@ -233,25 +207,14 @@ namespace UnityEngine.Purchasing {
 
             public ProductCollection products { get { return productCollection; } }
 
-            public void InitiatePurchase(string productId) {
-                var product = productCollection.WithID(productId);
-                if (product == null) {
-                    Debug.Log("UnityPurchasing: unknown product " + productId);
-                    listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable),
-                        new ProductMetadata(string.Empty)), PurchaseFailureReason.ProductUnavailable);
-                    return;
-                }
-                InitiatePurchase(product);
-            }
-
             public void InitiatePurchase(Product product) {
                 if (StandardPurchasingModule.TestApprovePurchases) {
                     Debug.Log("UnityPurchasing: purchase of " + product.definition.id + " approved (test)");
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
-                } else {
-                    Debug.Log("UnityPurchasing: purchase of " + product.definition.id + " declined: the store is unpaid");
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                    return;
                 }
+                Debug.Log("UnityPurchasing: purchase of " + product.definition.id + " declined: the store is unpaid");
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
         }
 

@@ -70,13 +70,9 @@ namespace UnityEngine.SocialPlatforms {
 
 namespace UnityEngine.SocialPlatforms.GameCenter {
     public class GameCenterPlatform {
-        /// <summary>Only acts on iOS; here the choice is just kept.</summary>
+        /// <summary>Only acts on iOS.</summary>
         public static void ShowDefaultAchievementCompletionBanner(bool value) {
-            showBanner = value;
-        }
-
-        private static bool showBanner;
-    }
+        }    }
 }
 
 namespace UnityEngine {

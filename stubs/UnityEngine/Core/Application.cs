@@ -8,11 +8,8 @@ namespace UnityEngine {
         OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     public enum SystemLanguage {
@@ -22,11 +19,9 @@ namespace UnityEngine {
         Korean = 23,
         Spanish = 34,
         ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42,
     }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Log = 3, Exception = 4 }
 
     public static class Application {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -53,7 +48,6 @@ namespace UnityEngine {
         }
 
         public static string persistentDataPath { get { return s_PersistentDataPath; } }
-        public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 
         public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }

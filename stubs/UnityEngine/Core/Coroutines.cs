@@ -14,11 +14,8 @@ namespace UnityEngine {
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator {
+    public abstract class CustomYieldInstruction {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
     }
 
     public class WaitForSecondsRealtime : CustomYieldInstruction {
@@ -35,16 +32,12 @@ namespace UnityEngine {
                 return wait;
             }
         }
-
-        public override void Reset() { m_WaitUntil = -1f; }
     }
 
     public sealed class Coroutine : YieldInstruction {
         internal enum Wait { NextFrame, Seconds, EndOfFrame, Routine, Custom }
 
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal Wait m_Wait;
@@ -59,7 +52,7 @@ namespace UnityEngine {
     internal static class CoroutineRunner {
         static readonly List<Coroutine> s_All = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName) {
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine) {
             if (routine == null) return null;
             if (owner.m_Destroyed || !owner.m_GameObject.activeInHierarchy) {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -67,8 +60,6 @@ namespace UnityEngine {
             }
             Coroutine co = new Coroutine();
             co.m_Owner = owner;
-            co.m_Root = routine;
-            co.m_MethodName = methodName;
             co.m_Stack.Push(routine);
             s_All.Add(co);
             Step(co);
@@ -181,20 +172,8 @@ namespace UnityEngine {
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine) {
-            foreach (Coroutine co in s_All) {
-                if (ReferenceEquals(co.m_Owner, owner) && ReferenceEquals(co.m_Root, routine)) Finish(co);
-            }
-        }
-
         internal static void Stop(MonoBehaviour owner, Coroutine routine) {
             if (routine != null && ReferenceEquals(routine.m_Owner, owner)) Finish(routine);
-        }
-
-        internal static void Stop(MonoBehaviour owner, string methodName) {
-            foreach (Coroutine co in s_All) {
-                if (ReferenceEquals(co.m_Owner, owner) && co.m_MethodName == methodName) Finish(co);
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner) {

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine {
     public static class Debug {
         static void Write(LogType type, string message, string stackTrace) {
-            string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Assert ? "Assert: " : type == LogType.Exception ? "Exception: " : "Error: ";
+            string prefix = type == LogType.Log ? "" : type == LogType.Exception ? "Exception: " : "Error: ";
             Console.WriteLine(prefix + message);
             Application.RaiseLog(message, stackTrace, type);
         }
@@ -13,7 +13,6 @@ namespace UnityEngine {
 
         public static void Log(object message) { Write(LogType.Log, Text(message), ""); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { Write(LogType.Warning, Text(message), ""); }
         public static void LogError(object message) { Write(LogType.Error, Text(message), Environment.StackTrace); }
 
         public static void LogException(Exception exception) {

@@ -213,12 +213,6 @@ namespace UnityEngine {
             if (!go.m_IsAsset) s_Objects.Add(go);
         }
 
-        internal static IEnumerable<GameObject> LiveGameObjects() {
-            foreach (GameObject go in s_Objects.ToArray()) {
-                if (!go.m_Destroyed) yield return go;
-            }
-        }
-
         internal static List<Object> FindObjects(Type type, bool firstOnly) {
             List<Object> result = new List<Object>();
             foreach (GameObject go in s_Objects.ToArray()) {
@@ -259,7 +253,7 @@ namespace UnityEngine {
             if (type == typeof(Transform)) return go.transform;
             if (type == typeof(RectTransform)) return ReplaceWithRectTransform(go);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-                foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 }) {
+                foreach (Type t in new Type[] { req.m_Type0 }) {
                     if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
                 }
             }

@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum PrimitiveType { Quad = 5 }
 
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { DontRequireReceiver = 1 }
 
     public sealed class GameObject : Object {
         internal List<Component> m_Components = new List<Component>();
@@ -24,16 +24,11 @@ namespace UnityEngine {
             EngineHost.RegisterGameObject(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name) {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return (Transform)m_Components[0]; } }
         public GameObject gameObject { get { return this; } }
 
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
         public int layer { get { return m_Layer; } set { m_Layer = value; } }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -77,14 +72,6 @@ namespace UnityEngine {
             return default(T);
         }
 
-        public Component[] GetComponents(Type type) {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components) {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
-        }
-
         public T[] GetComponents<T>() {
             List<T> list = new List<T>();
             CollectComponents(this, list);
@@ -104,25 +91,9 @@ namespace UnityEngine {
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive) {
-            Component[] all = GetComponentsInChildren(type, includeInactive);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive) {
             List<T> list = new List<T>();
             CollectInChildren(transform, includeInactive, list);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) {
-            List<Component> list = new List<Component>();
-            CollectInChildren(transform, includeInactive, list);
-            list.RemoveAll(c => !type.IsInstanceOfType(c));
             return list.ToArray();
         }
 
@@ -141,62 +112,13 @@ namespace UnityEngine {
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive) {
-            List<T> list = new List<T>();
-            for (Transform t = transform; t != null; t = t.m_Parent) {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
-                CollectComponents(t.m_GameObject, list);
-            }
-            return list.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options) {
             if (m_Destroyed || !activeInHierarchy) return;
-            bool received = false;
             foreach (Component c in m_Components.ToArray()) {
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null) continue;
-                if (EngineHost.SendMessageTo(mb, methodName, value)) received = true;
+                EngineHost.SendMessageTo(mb, methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver) {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public static GameObject Find(string name) {
-            foreach (GameObject go in EngineHost.LiveGameObjects()) {
-                if (!go.activeInHierarchy) continue;
-                if (name.IndexOf('/') < 0) {
-                    if (go.m_Name == name) return go;
-                } else if (MatchesPath(go, name)) {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        static bool MatchesPath(GameObject go, string path) {
-            bool rooted = path.StartsWith("/");
-            string[] parts = path.Trim('/').Split('/');
-            Transform t = go.transform;
-            for (int i = parts.Length - 1; i >= 0; i--) {
-                if (t == null || t.m_GameObject.m_Name != parts[i]) return false;
-                t = t.m_Parent;
-            }
-            return !rooted || t == null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) {
-            foreach (GameObject go in EngineHost.LiveGameObjects()) {
-                if (go.activeInHierarchy && go.m_Tag == tag) return go;
-            }
-            return null;
         }
 
         // A game object with a mesh filter (holding a mesh named after the primitive) and a mesh renderer.

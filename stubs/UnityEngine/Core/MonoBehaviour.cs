@@ -9,7 +9,7 @@ namespace UnityEngine {
         internal int m_Order;
 
         public Coroutine StartCoroutine(IEnumerator routine) {
-            return CoroutineRunner.Start(this, routine, null);
+            return CoroutineRunner.Start(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -20,13 +20,10 @@ namespace UnityEngine {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return CoroutineRunner.Start(this, routine, methodName);
+            return CoroutineRunner.Start(this, routine);
         }
 
-        public void StopCoroutine(IEnumerator routine) { CoroutineRunner.Stop(this, routine); }
         public void StopCoroutine(Coroutine routine) { CoroutineRunner.Stop(this, routine); }
-        public void StopCoroutine(string methodName) { CoroutineRunner.Stop(this, methodName); }
-        public void StopAllCoroutines() { CoroutineRunner.StopAll(this); }
 
         public void Invoke(string methodName, float time) { InvokeTimers.Add(this, methodName, time); }
         public void CancelInvoke(string methodName) { InvokeTimers.Cancel(this, methodName); }

@@ -5,8 +5,6 @@ namespace UnityEngine {
 
         public static void InitState(int seed) { s_Random = new System.Random(seed); }
 
-        public static float value { get { return (float)s_Random.NextDouble(); } }
-
         public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
 
         public static int Range(int min, int max) {

@@ -9,11 +9,7 @@ namespace UnityEngine {
     public class TextAsset : Object {
         byte[] m_Bytes = new byte[0];
 
-        public TextAsset() { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
-
-        public byte[] bytes { get { return m_Bytes; } }
 
         public string text {
             get {
@@ -30,8 +26,6 @@ namespace UnityEngine {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
         internal static void ClearCache() { s_Cache.Clear(); }
-
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 

@@ -1,6 +1,5 @@
-// Stands in for UnityEngine.SceneManagement (src names the namespace): SceneManager.LoadScene.
+// Stands in for UnityEngine.SceneManagement (src names the namespace): SceneManager, empty.
 namespace UnityEngine.SceneManagement {
     public static class SceneManager {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
     }
 }

@@ -2,7 +2,6 @@
 namespace UnityEngine {
     public static class Time {
         static float s_DeltaTime;
-        static float s_UnscaledDeltaTime;
         static float s_Time;
         static float s_UnscaledTime;
         static float s_FixedTime;
@@ -12,9 +11,7 @@ namespace UnityEngine {
         static bool s_InFixedStep;
 
         public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
         public static float time { get { return s_InFixedStep ? s_FixedTime : s_Time; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
         internal static int frameCount { get { return s_FrameCount; } }
 
@@ -31,7 +28,6 @@ namespace UnityEngine {
         internal static void BeginFrame(float dt) {
             if (dt < 0f) dt = 0f;
             s_FrameCount++;
-            s_UnscaledDeltaTime = dt;
             s_UnscaledTime += dt;
             s_DeltaTime = dt * s_TimeScale;
             s_Time += s_DeltaTime;
@@ -46,7 +42,6 @@ namespace UnityEngine {
 
         internal static void Reset() {
             s_DeltaTime = 0f;
-            s_UnscaledDeltaTime = 0f;
             s_Time = 0f;
             s_UnscaledTime = 0f;
             s_FixedTime = 0f;

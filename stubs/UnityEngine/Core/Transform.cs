@@ -1,11 +1,10 @@
 // Stands in for UnityEngine.Transform and UnityEngine.RectTransform: hierarchy and local/world placement.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         internal Vector3 m_LocalPosition;
         internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Vector3 m_LocalScale = Vector3.one;
@@ -34,8 +33,6 @@ namespace UnityEngine {
             set { m_LocalRotation = m_Parent != null ? Quaternion.Inverse(m_Parent.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 lossyScale {
             get { return m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, m_LocalScale) : m_LocalScale; }
         }
@@ -50,8 +47,6 @@ namespace UnityEngine {
             p = Quaternion.Inverse(m_LocalRotation) * (p - GetLocalPosition());
             return DivideScale(p, m_LocalScale);
         }
-
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         static Vector3 DivideScale(Vector3 p, Vector3 s) {
             return new Vector3(s.x != 0f ? p.x / s.x : 0f, s.y != 0f ? p.y / s.y : 0f, s.z != 0f ? p.z / s.z : 0f);
@@ -128,12 +123,9 @@ namespace UnityEngine {
         }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
     }
 
     public class UnityException : Exception {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 
@@ -150,24 +142,6 @@ namespace UnityEngine {
         public Vector2 anchoredPosition { get { return m_AnchoredPosition; } set { m_AnchoredPosition = value; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
         public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-
-        public Vector2 offsetMin {
-            get { return m_AnchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-            set {
-                Vector2 offset = value - offsetMin;
-                m_SizeDelta -= offset;
-                m_AnchoredPosition += Vector2.Scale(offset, Vector2.one - m_Pivot);
-            }
-        }
-
-        public Vector2 offsetMax {
-            get { return m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
-            set {
-                Vector2 offset = value - offsetMax;
-                m_SizeDelta += offset;
-                m_AnchoredPosition += Vector2.Scale(offset, m_Pivot);
-            }
-        }
 
         RectTransform ParentRect { get { return m_Parent as RectTransform; } }
 

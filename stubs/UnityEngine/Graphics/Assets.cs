@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public enum TextureFormat { Alpha8 = 1, ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Shader : Object {
         static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
@@ -22,10 +22,7 @@ namespace UnityEngine {
 
     public class Material : Object {
         public Shader shader;
-        public Color color = Color.white;
         public Texture mainTexture;
-
-        public Material() {}
 
         public Material(Shader shader) {
             this.shader = shader;
@@ -36,7 +33,6 @@ namespace UnityEngine {
         public Material(Material source) {
             name = source.name;
             shader = source.shader;
-            color = source.color;
             mainTexture = source.mainTexture;
         }
     }
@@ -47,14 +43,9 @@ namespace UnityEngine {
     }
 
     public class Texture2D : Texture {
-        public TextureFormat format = TextureFormat.RGBA32;
-
-        public Texture2D() {}
-
         public Texture2D(int width, int height, TextureFormat format = TextureFormat.RGBA32, bool mipChain = true) {
             this.width = width;
             this.height = height;
-            this.format = format;
         }
 
         public void ReadPixels(Rect source, int destX, int destY) {}

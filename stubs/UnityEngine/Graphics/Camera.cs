@@ -1,32 +1,21 @@
 // Stands in for Unity's Camera, Screen, Ray and RectTransformUtility. Nothing is rendered: the camera
 // is an orthographic mapping between screen pixels (origin bottom left) and world units around its
 // transform position (rotation ignored): the view is 2*orthographicSize high and aspect times as wide.
-// Screen.width/height default to 1080x1920; Screen.SetResolution changes them.
+// Screen.width/height are 1080x1920.
 namespace UnityEngine {
     public static class Screen {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-
-        public static void SetResolution(int width, int height, bool fullscreen) {
-            Screen.width = width;
-            Screen.height = height;
-            Canvas.UpdateAllScreenRects();
-        }
     }
 
     public struct Ray {
         Vector3 m_Origin;
-        Vector3 m_Direction;
 
         public Ray(Vector3 origin, Vector3 direction) {
             m_Origin = origin;
-            m_Direction = direction.normalized;
         }
 
         public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
     }
 
     public class Camera : Behaviour {

@@ -13,7 +13,6 @@ namespace UnityEngine {
         public float bounciness;
         public float friction = 0.4f;
 
-        public PhysicsMaterial2D() {}
         public PhysicsMaterial2D(string name) { this.name = name; }
     }
 
@@ -21,9 +20,8 @@ namespace UnityEngine {
         public Vector2 velocity;
         public float gravityScale = 1f;
         public bool isKinematic;
-        public bool simulated = true;
 
-        internal bool IsDynamic { get { return simulated && !isKinematic; } }
+        internal bool IsDynamic { get { return !isKinematic; } }
     }
 
     public class Collider2D : Behaviour {
@@ -64,21 +62,13 @@ namespace UnityEngine {
     }
 
     public struct ContactPoint2D {
-        public Vector2 point { get; internal set; }
         /// The other collider's surface normal, pointing toward the receiver.
         public Vector2 normal { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
     }
 
     public class Collision2D {
         /// The other object's collider.
         public Collider2D collider { get; internal set; }
-        /// The receiver's own collider.
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
         public ContactPoint2D[] contacts { get; internal set; }
     }
 
@@ -129,9 +119,9 @@ namespace UnityEngine {
                         if (other is CircleCollider2D && other.attachedRigidbody != null && other.attachedRigidbody.IsDynamic) {
                             continue;
                         }
-                        Vector2 normal, point;
+                        Vector2 normal;
                         float depth;
-                        if (!Touch(own.WorldCenter, r, other, out normal, out depth, out point)) {
+                        if (!Touch(own.WorldCenter, r, other, out normal, out depth)) {
                             continue;
                         }
                         var pair = new Pair { a = own, b = other };
@@ -149,8 +139,8 @@ namespace UnityEngine {
                                 body.gameObject.SendMessage("OnTriggerEnter2D", other, SendMessageOptions.DontRequireReceiver);
                                 other.gameObject.SendMessage("OnTriggerEnter2D", own, SendMessageOptions.DontRequireReceiver);
                             } else {
-                                body.gameObject.SendMessage("OnCollisionEnter2D", MakeCollision(other, own, normal, point), SendMessageOptions.DontRequireReceiver);
-                                other.gameObject.SendMessage("OnCollisionEnter2D", MakeCollision(own, other, -normal, point), SendMessageOptions.DontRequireReceiver);
+                                body.gameObject.SendMessage("OnCollisionEnter2D", MakeCollision(other, own, normal), SendMessageOptions.DontRequireReceiver);
+                                other.gameObject.SendMessage("OnCollisionEnter2D", MakeCollision(own, other, -normal), SendMessageOptions.DontRequireReceiver);
                             }
                         }
                         if (body == null || !body.gameObject.activeInHierarchy || !own.isActiveAndEnabled) {
@@ -169,19 +159,18 @@ namespace UnityEngine {
             return c.sharedMaterial != null ? c.sharedMaterial.bounciness : 0f;
         }
 
-        static Collision2D MakeCollision(Collider2D other, Collider2D own, Vector2 normal, Vector2 point) {
-            var contact = new ContactPoint2D { point = point, normal = normal, collider = other, otherCollider = own };
-            return new Collision2D { collider = other, otherCollider = own, contacts = new ContactPoint2D[] { contact } };
+        static Collision2D MakeCollision(Collider2D other, Collider2D own, Vector2 normal) {
+            var contact = new ContactPoint2D { normal = normal };
+            return new Collision2D { collider = other, contacts = new ContactPoint2D[] { contact } };
         }
 
         /// Whether a circle (centre c, radius r) touches other; normal points from other toward c,
-        /// depth is how far the circle must move along it to just touch, point lies on other's surface.
-        static bool Touch(Vector2 c, float r, Collider2D other, out Vector2 normal, out float depth, out Vector2 point) {
+        /// depth is how far the circle must move along it to just touch.
+        static bool Touch(Vector2 c, float r, Collider2D other, out Vector2 normal, out float depth) {
             var oc = other.WorldCenter;
             var d = c - oc;
             normal = Vector2.up;
             depth = 0f;
-            point = oc;
             var box = other as BoxCollider2D;
             if (box != null) {
                 var h = box.WorldHalfSize;
@@ -206,7 +195,6 @@ namespace UnityEngine {
                     normal = (d - q) / dist;
                     depth = Mathf.Max(0f, r - dist);
                 }
-                point = oc + q;
                 return true;
             }
             var circle = other as CircleCollider2D;
@@ -221,7 +209,6 @@ namespace UnityEngine {
                 normal = d / len;
             }
             depth = Mathf.Max(0f, r + or - len);
-            point = oc + normal * or;
             return true;
         }
     }

@@ -1,7 +1,7 @@
 // Stands in for Unity's Renderer, SpriteRenderer, MeshRenderer, MeshFilter and
 // UnityEngine.Rendering.ShadowCastingMode. Plain state: nothing is drawn.
 namespace UnityEngine.Rendering {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+    public enum ShadowCastingMode { Off = 0, On = 1 }
 }
 
 namespace UnityEngine {
@@ -9,7 +9,6 @@ namespace UnityEngine {
         public bool enabled = true;
         public Material sharedMaterial;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public bool receiveShadows = true;
         [System.NonSerialized] Material m_Instance;

@@ -15,8 +15,6 @@ namespace UnityEngine {
         float m_ScaleFactor = 1f;
 
         public string sortingLayerName = "Default";
-        public int sortingOrder;
-        public bool overrideSorting;
 
         public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; UpdateScreenRect(); } }
         public Camera worldCamera { get { return m_WorldCamera; } set { m_WorldCamera = value; UpdateScreenRect(); } }
@@ -62,14 +60,7 @@ namespace UnityEngine {
                 rt.rotation = Quaternion.identity;
                 rt.position = new Vector3(pr.width / 2f, pr.height / 2f, 0);
             }
-        }
-
-        internal static void UpdateAllScreenRects() {
-            foreach (var c in FindObjectsOfType<Canvas>()) {
-                c.UpdateScreenRect();
-            }
-        }
-    }
+        }    }
 
     public class CanvasGroup : Behaviour {
         public float alpha = 1f;
@@ -82,8 +73,8 @@ namespace UnityEngine {
 
 namespace UnityEngine.UI {
     public class CanvasScaler : UIBehaviour {
-        public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
-        public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
+        public enum ScaleMode { ScaleWithScreenSize = 1 }
+        public enum ScreenMatchMode { MatchWidthOrHeight = 0 }
 
         public ScaleMode uiScaleMode;
         public Vector2 referenceResolution = new Vector2(800, 600);
@@ -107,14 +98,8 @@ namespace UnityEngine.UI {
                 var size = canvas.pixelRect.size;
                 float w = size.x / referenceResolution.x;
                 float h = size.y / referenceResolution.y;
-                if (screenMatchMode == ScreenMatchMode.Expand) {
-                    sf = Mathf.Min(w, h);
-                } else if (screenMatchMode == ScreenMatchMode.Shrink) {
-                    sf = Mathf.Max(w, h);
-                } else {
-                    float lw = (float)System.Math.Log(w, 2), lh = (float)System.Math.Log(h, 2);
-                    sf = Mathf.Pow(2, Mathf.Lerp(lw, lh, matchWidthOrHeight));
-                }
+                float lw = (float)System.Math.Log(w, 2), lh = (float)System.Math.Log(h, 2);
+                sf = Mathf.Pow(2, Mathf.Lerp(lw, lh, matchWidthOrHeight));
             }
             canvas.scaleFactor = sf;
         }

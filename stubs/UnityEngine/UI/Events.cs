@@ -12,8 +12,6 @@ namespace UnityEngine.Events {
         public List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke() {
             foreach (var l in listeners.ToArray()) {
@@ -28,7 +26,6 @@ namespace UnityEngine.Events {
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0) {
             foreach (var l in listeners.ToArray()) {
