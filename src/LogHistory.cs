@@ -13,11 +13,6 @@ public class LogHistory {
         public LogType type;
     }
 
-    /// <summary>
-    /// Older entries are dropped beyond this count.
-    /// </summary>
-    public static readonly int MaxCount = 1000;
-
     static LogHistory instance;
 
     List<Entry> entries = new List<Entry>();
@@ -52,9 +47,6 @@ public class LogHistory {
     }
 
     void OnLogMessageReceived(string condition, string stackTrace, LogType type) {
-        if (entries.Count >= MaxCount) {
-            entries.RemoveAt(0);
-        }
         Entry e;
         e.condition = condition;
         e.stackTrace = stackTrace;
