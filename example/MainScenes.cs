@@ -16,20 +16,6 @@ static class MainScenes {
         EngineHost.RegisterScene("CommonUi", BuildCommonUi);
     }
 
-    // A Text with a LocalizedText that shows the translation of key.
-    static Text Localized(string name, Transform parent, string key, int fontSize) {
-        var t = SceneKit.Text(name, parent, key, fontSize);
-        t.gameObject.AddComponent<LocalizedText>().localizedKey = key;
-        return t;
-    }
-
-    // A Button whose label is a LocalizedText with key.
-    static Button LocalizedButton(string name, Transform parent, string key, UnityEngine.Events.UnityAction onClick) {
-        var btn = SceneKit.Button(name, parent, key, onClick);
-        SceneKit.LabelOf(btn).gameObject.AddComponent<LocalizedText>().localizedKey = key;
-        return btn;
-    }
-
     // Start: logo, licence message, Exit button (shown when the check refuses).
     static void BuildStart() {
         Camera cam;
@@ -40,7 +26,7 @@ static class MainScenes {
         var msgText = SceneKit.Text("MsgText", canvas.transform, string.Empty, 40);
         SceneKit.Place(msgText, 0, -300, 1000, 300);
         var scene = SceneKit.Obj("StartScene").AddComponent<StartScene>();
-        var exitBtn = LocalizedButton("ExitBtn", canvas.transform, "Exit", scene.OnExitBtn);
+        var exitBtn = SceneKit.LocalizedButton("ExitBtn", canvas.transform, "Exit", scene.OnExitBtn);
         SceneKit.Place(exitBtn, 0, -600, 400, 140);
 
         scene.mainCanvas = canvas;
@@ -53,7 +39,7 @@ static class MainScenes {
     static void BuildLoading() {
         var cam = SceneKit.MainCamera();
         var canvas = SceneKit.Canvas("Canvas", cam);
-        Localized("LoadingText", canvas.transform, "Loading", 56);
+        SceneKit.Localized("LoadingText", canvas.transform, "Loading", 56);
         SceneKit.Obj("LoadingScene").AddComponent<LoadingScene>();
     }
 
@@ -72,25 +58,25 @@ static class MainScenes {
         titleFx.time = 2f;
         titleFx.delta = new Vector3(0, 10, 0);
 
-        var easy = LocalizedButton("EasyBtn", ui, "Easy", scene.OnStartGameEasyBtn);
+        var easy = SceneKit.LocalizedButton("EasyBtn", ui, "Easy", scene.OnStartGameEasyBtn);
         SceneKit.Place(easy, 0, 200, 480, 140);
         var glow = SceneKit.Image("EasyBtnGlow", easy.transform);
         SceneKit.Stretch(glow);
         glow.gameObject.AddComponent<UiBlink>().blinkSpeed = 1f;
-        var normal = LocalizedButton("NormalBtn", ui, "Normal", scene.OnStartGameNormalBtn);
+        var normal = SceneKit.LocalizedButton("NormalBtn", ui, "Normal", scene.OnStartGameNormalBtn);
         SceneKit.Place(normal, 0, 20, 480, 140);
-        var hard = LocalizedButton("HardBtn", ui, "Hard", scene.OnStartGameHardBtn);
+        var hard = SceneKit.LocalizedButton("HardBtn", ui, "Hard", scene.OnStartGameHardBtn);
         SceneKit.Place(hard, 0, -160, 480, 140);
 
-        var help = LocalizedButton("HelpBtn", ui, "Help", scene.OnHelpBtn);
+        var help = SceneKit.LocalizedButton("HelpBtn", ui, "Help", scene.OnHelpBtn);
         SceneKit.Place(help, -330, -420, 300, 120);
-        var review = LocalizedButton("ReviewBtn", ui, "Review", scene.OnReviewBtn);
+        var review = SceneKit.LocalizedButton("ReviewBtn", ui, "Review", scene.OnReviewBtn);
         SceneKit.Place(review, 0, -420, 300, 120);
-        var language = LocalizedButton("LanguageBtn", ui, "Language", scene.OnLanguageBtn);
+        var language = SceneKit.LocalizedButton("LanguageBtn", ui, "Language", scene.OnLanguageBtn);
         SceneKit.Place(language, 330, -420, 300, 120);
-        var languageName = Localized("LanguageNameText", ui, "language/name", 36);
+        var languageName = SceneKit.Localized("LanguageNameText", ui, "language/name", 36);
         SceneKit.Place(languageName, 330, -520, 300, 60);
-        var share = LocalizedButton("ShareBtn", ui, "Share", scene.OnShareBtn);
+        var share = SceneKit.LocalizedButton("ShareBtn", ui, "Share", scene.OnShareBtn);
         SceneKit.Place(share, -330, -580, 300, 120);
         // The review page is an open-market thing; the enabler keeps the button where it applies.
         var enabler = SceneKit.UiObj("ReviewBtnEnabler", ui).AddComponent<ConditionalEnabler>();
@@ -147,7 +133,7 @@ static class MainScenes {
 
         var panel = SceneKit.Image("BonusPanel", bonus.transform);
         SceneKit.Place(panel, 0, 0, 900, 900);
-        var title = Localized("BonusTitle", panel.transform, "Daily Bonus", 60);
+        var title = SceneKit.Localized("BonusTitle", panel.transform, "Daily Bonus", 60);
         SceneKit.Place(title, 0, 330, 800, 100);
         var msg = SceneKit.Text("BonusDayText", panel.transform, string.Empty, 72);
         SceneKit.Place(msg, 0, 180, 800, 120);
@@ -155,12 +141,12 @@ static class MainScenes {
         SceneKit.Place(basic, -150, 0, 300, 100);
         var ext = SceneKit.Text("BonusExtraReward", panel.transform, string.Empty, 56);
         SceneKit.Place(ext, 150, 0, 300, 100);
-        var reward = LocalizedButton("BonusRewardBtn", panel.transform, "Reward", bonus.PressReward);
+        var reward = SceneKit.LocalizedButton("BonusRewardBtn", panel.transform, "Reward", bonus.PressReward);
         SceneKit.Place(reward, 0, -300, 480, 140);
 
         var toast = SceneKit.Image("BonusToast", bonus.transform);
         SceneKit.Place(toast, 0, -500, 800, 240);
-        var toastMsg = Localized("BonusToastText", toast.transform, "Daily Bonus", 48);
+        var toastMsg = SceneKit.Localized("BonusToastText", toast.transform, "Daily Bonus", 48);
         SceneKit.Place(toastMsg, 0, 50, 760, 80);
         var basicToast = SceneKit.Text("BonusToastBasicReward", toast.transform, "+2", 48);
         SceneKit.Place(basicToast, -120, -50, 240, 80);

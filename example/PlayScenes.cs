@@ -48,20 +48,6 @@ static class PlayScenes {
         EngineHost.RegisterScene(PlayScene.sceneName, BuildPlay);
     }
 
-    // A Text with a LocalizedText that shows the translation of key.
-    static Text Localized(string name, Transform parent, string key, int fontSize) {
-        var t = SceneKit.Text(name, parent, key, fontSize);
-        t.gameObject.AddComponent<LocalizedText>().localizedKey = key;
-        return t;
-    }
-
-    // A Button whose label is a LocalizedText with key.
-    static Button LocalizedButton(string name, Transform parent, string key, UnityEngine.Events.UnityAction onClick) {
-        var btn = SceneKit.Button(name, parent, key, onClick);
-        SceneKit.LabelOf(btn).gameObject.AddComponent<LocalizedText>().localizedKey = key;
-        return btn;
-    }
-
     // A Text with a TextControl on the same object.
     static TextControl TextCtrl(string name, Transform parent, string text, int fontSize) {
         var t = SceneKit.Text(name, parent, text, fontSize);
@@ -97,9 +83,9 @@ static class PlayScenes {
         var canvas = SceneKit.Basics(out cam);
         var ui = canvas.transform;
 
-        var title = Localized("SelectStageTitle", ui, "Select Stage", 72);
+        var title = SceneKit.Localized("SelectStageTitle", ui, "Select Stage", 72);
         SceneKit.Place(title, 0, 700, 900, 140);
-        var stageLabel = Localized("StageLabel", ui, "Stage", 56);
+        var stageLabel = SceneKit.Localized("StageLabel", ui, "Stage", 56);
         SceneKit.Place(stageLabel, 0, 380, 600, 100);
 
         // The wheel: item1 fixes the centre slot (scale 1.6), item2 the next slot to the right
@@ -122,9 +108,9 @@ static class PlayScenes {
         // The menu's music goes on (same clip and volume as Main).
         scene.bgmPath = "bgm/bgm";
 
-        var start = LocalizedButton("StartBtn", ui, "Start", scene.OnStartGame);
+        var start = SceneKit.LocalizedButton("StartBtn", ui, "Start", scene.OnStartGame);
         SceneKit.Place(start, 0, -250, 480, 160);
-        var back = LocalizedButton("BackBtn", ui, "Back", scene.OnBackBtn);
+        var back = SceneKit.LocalizedButton("BackBtn", ui, "Back", scene.OnBackBtn);
         SceneKit.Place(back, -380, 850, 260, 120);
     }
 
@@ -384,7 +370,7 @@ static class PlayScenes {
         var btn = SceneKit.Button("GameItemBtn", hud, null, null);
         SceneKit.Place(btn, 400, 860, 200, 140);
         btn.GetComponent<Image>().sprite = Resources.Load<Sprite>("textures/item_btn");
-        var label = Localized("GameItemLabel", btn.transform, "Item", 36);
+        var label = SceneKit.Localized("GameItemLabel", btn.transform, "Item", 36);
         SceneKit.Place(label, 0, -40, 200, 50);
         var free = SceneKit.Image("FreeIcon", btn.transform, "textures/item_free");
         SceneKit.Place(free, -70, 50, 60, 60);
@@ -426,17 +412,17 @@ static class PlayScenes {
         var panel = SceneKit.Image(name, parent, "textures/guide_panel");
         SceneKit.Place(panel, 0, 100, 900, 900);
         var guide = panel.gameObject.AddComponent<GuideUI>();
-        var title = Localized(name + "Title", panel.transform, titleKey, 72);
+        var title = SceneKit.Localized(name + "Title", panel.transform, titleKey, 72);
         SceneKit.Place(title, 0, 330, 800, 120);
         if (subKey != null) {
-            var sub = Localized(name + "Sub", panel.transform, subKey, 56);
+            var sub = SceneKit.Localized(name + "Sub", panel.transform, subKey, 56);
             SceneKit.Place(sub, 0, 200, 800, 100);
         }
         if (withCount) {
             guide.countText = TextCtrl(name + "Count", panel.transform, string.Empty, 120);
             SceneKit.Place(guide.countText, 0, 0, 600, 200);
         }
-        var tap = Localized(name + "Tap", panel.transform, "Tap to continue", 40);
+        var tap = SceneKit.Localized(name + "Tap", panel.transform, "Tap to continue", 40);
         SceneKit.Place(tap, 0, -380, 800, 80);
         panel.gameObject.SetActive(false);
         return guide;
@@ -447,11 +433,11 @@ static class PlayScenes {
         var root = FullScreen("ItemHintPopup", ui, new Color(0, 0, 0, 0.6f));
         var panel = SceneKit.Image("ItemHintPanel", root.transform);
         SceneKit.Place(panel, 0, 0, 900, 700);
-        var title = Localized("ItemHintTitle", panel.transform, "Hint", 64);
+        var title = SceneKit.Localized("ItemHintTitle", panel.transform, "Hint", 64);
         SceneKit.Place(title, 0, 250, 800, 100);
-        var text = Localized("ItemHintText", panel.transform, "item/hint", 44);
+        var text = SceneKit.Localized("ItemHintText", panel.transform, "item/hint", 44);
         SceneKit.Place(text, 0, 50, 800, 250);
-        var ok = LocalizedButton("HintOkBtn", panel.transform, "Item", null);
+        var ok = SceneKit.LocalizedButton("HintOkBtn", panel.transform, "Item", null);
         SceneKit.Place(ok, 0, -220, 400, 140);
         var hint = root.gameObject.AddComponent<GameItemHintPopup>();
         hint.button = ok.gameObject.AddComponent<ButtonControl>();
@@ -466,7 +452,7 @@ static class PlayScenes {
         var root = FullScreen("GetItemPopup", ui, new Color(0, 0, 0, 0.6f));
         var panel = SceneKit.Image("GetItemPanel", root.transform);
         SceneKit.Place(panel, 0, 0, 960, 1400);
-        var title = Localized("GetItemTitle", panel.transform, "Get Items", 64);
+        var title = SceneKit.Localized("GetItemTitle", panel.transform, "Get Items", 64);
         SceneKit.Place(title, 0, 600, 800, 100);
 
         var listGo = SceneKit.UiObj("ItemList", panel.transform);
@@ -495,7 +481,7 @@ static class PlayScenes {
         var list = listGo.AddComponent<ListWithPrefabUI>();
         list.itemPrefab = row.gameObject;
 
-        var close = LocalizedButton("GetItemCloseBtn", panel.transform, "Close", null);
+        var close = SceneKit.LocalizedButton("GetItemCloseBtn", panel.transform, "Close", null);
         SceneKit.Place(close, 0, -600, 400, 140);
         var popup = root.gameObject.AddComponent<GetGameItemPopup>();
         popup.itemListUI = list;
@@ -507,7 +493,7 @@ static class PlayScenes {
     // The continue dialog the scene holds (hidden; nothing in the game shows it).
     static void BuildContinueDlg(Transform ui) {
         var root = FullScreen("ContinueDlg", ui, new Color(0, 0, 0, 0.6f));
-        var text = Localized("ContinueText", root.transform, "Continue?", 64);
+        var text = SceneKit.Localized("ContinueText", root.transform, "Continue?", 64);
         SceneKit.Place(text, 0, 100, 800, 120);
         root.gameObject.AddComponent<ContinueGameDlg>();
         root.gameObject.SetActive(false);
@@ -525,26 +511,26 @@ static class PlayScenes {
 
         var panel = SceneKit.Image("ResultPanel", groupGo.transform, "textures/result_panel");
         SceneKit.Place(panel, 0, 300, 900, 700);
-        var stageTitle = Localized("ResultStageTitle", panel.transform, "Stage", 64);
+        var stageTitle = SceneKit.Localized("ResultStageTitle", panel.transform, "Stage", 64);
         SceneKit.Place(stageTitle, 0, 220, 800, 100);
         var stageText = TextCtrl("ResultStageText", panel.transform, string.Empty, 160);
         SceneKit.Place(stageText, 0, 40, 600, 220);
         var failedUi = SceneKit.UiObj("FailedUi", panel.transform);
         SceneKit.Place(failedUi.transform, 0, -200, 800, 140);
-        var failedText = Localized("FailedText", failedUi.transform, "Failed", 72);
+        var failedText = SceneKit.Localized("FailedText", failedUi.transform, "Failed", 72);
         SceneKit.Place(failedText, 0, 0, 800, 140);
         var panelSlide = panel.gameObject.AddComponent<UIShowHideControl>();
         panelSlide.direction = Vector3.down;
 
         var buttons = SceneKit.UiObj("ResultButtons", groupGo.transform);
         SceneKit.Place(buttons.transform, 0, -450, 1000, 600);
-        var next = LocalizedButton("NextBtn", buttons.transform, "Next", playScene.OnPlayNextBtn);
+        var next = SceneKit.LocalizedButton("NextBtn", buttons.transform, "Next", playScene.OnPlayNextBtn);
         SceneKit.Place(next, 0, 200, 480, 140);
-        var again = LocalizedButton("AgainBtn", buttons.transform, "Again", playScene.OnPlayAgainBtn);
+        var again = SceneKit.LocalizedButton("AgainBtn", buttons.transform, "Again", playScene.OnPlayAgainBtn);
         SceneKit.Place(again, 0, 30, 480, 140);
-        var select = LocalizedButton("SelectBtn", buttons.transform, "Select", result.OnSelectStageBtn);
+        var select = SceneKit.LocalizedButton("SelectBtn", buttons.transform, "Select", result.OnSelectStageBtn);
         SceneKit.Place(select, -250, -150, 400, 140);
-        var home = LocalizedButton("HomeBtn", buttons.transform, "Home", result.OnHomeBtn);
+        var home = SceneKit.LocalizedButton("HomeBtn", buttons.transform, "Home", result.OnHomeBtn);
         SceneKit.Place(home, 250, -150, 400, 140);
         var buttonsSlide = buttons.AddComponent<UIShowHideControl>();
         buttonsSlide.direction = Vector3.up;
@@ -569,9 +555,9 @@ static class PlayScenes {
         SceneKit.Place(frame, 0, 200, 800, 800);
         var textGo = SceneKit.UiObj("EndingText", root.transform);
         SceneKit.Place(textGo.transform, 0, -400, 900, 300);
-        var title = Localized("EndingTitle", textGo.transform, "Congratulations", 72);
+        var title = SceneKit.Localized("EndingTitle", textGo.transform, "Congratulations", 72);
         SceneKit.Place(title, 0, 80, 900, 120);
-        var msg = Localized("EndingMessage", textGo.transform, "ending/message", 48);
+        var msg = SceneKit.Localized("EndingMessage", textGo.transform, "ending/message", 48);
         SceneKit.Place(msg, 0, -60, 900, 120);
         textGo.SetActive(false);
         var ending = root.gameObject.AddComponent<EndingUI>();
