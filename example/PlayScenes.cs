@@ -54,14 +54,6 @@ static class PlayScenes {
         return t.gameObject.AddComponent<TextControl>();
     }
 
-    // A full-screen image (dims what lies below a popup).
-    static Image FullScreen(string name, Transform parent, Color color) {
-        var img = SceneKit.Image(name, parent);
-        SceneKit.Stretch(img);
-        img.color = color;
-        return img;
-    }
-
     // A SpriteRenderer on a child named so.
     static SpriteRenderer SpriteChild(string name, Transform parent, string spritePath, Vector3 localPos, int order) {
         var go = SceneKit.Obj(name, parent);
@@ -395,7 +387,7 @@ static class PlayScenes {
     // The guide popups: a full-screen list (a tap anywhere shows the next guide) holding one panel
     // per rule; all hidden until GuideUIList shows them.
     static GuideUIList BuildGuides(Transform ui) {
-        var root = FullScreen("GuideList", ui, new Color(0, 0, 0, 0.6f));
+        var root = UIUtil.AddFullScreenImage((RectTransform)ui, "GuideList", new Color(0, 0, 0, 0.6f));
         var list = root.gameObject.AddComponent<GuideUIList>();
         list.guideGame = Guide("GuideGame", root.transform, "How to Play", null, false);
         list.guideTriyCount = Guide("GuideTryCount", root.transform, "Tries", null, true);
@@ -430,7 +422,7 @@ static class PlayScenes {
 
     // The one-time hint on stage 5: its button uses the item.
     static GameItemHintPopup BuildItemHintPopup(Transform ui) {
-        var root = FullScreen("ItemHintPopup", ui, new Color(0, 0, 0, 0.6f));
+        var root = UIUtil.AddFullScreenImage((RectTransform)ui, "ItemHintPopup", new Color(0, 0, 0, 0.6f));
         var panel = SceneKit.Image("ItemHintPanel", root.transform);
         SceneKit.Place(panel, 0, 0, 900, 700);
         var title = SceneKit.Localized("ItemHintTitle", panel.transform, "Hint", 64);
@@ -449,7 +441,7 @@ static class PlayScenes {
     // made from the inactive row template "ItemRow" (rows ItemRow0..ItemRow4, each a button), and
     // a close button.
     static GetGameItemPopup BuildGetItemPopup(Transform ui) {
-        var root = FullScreen("GetItemPopup", ui, new Color(0, 0, 0, 0.6f));
+        var root = UIUtil.AddFullScreenImage((RectTransform)ui, "GetItemPopup", new Color(0, 0, 0, 0.6f));
         var panel = SceneKit.Image("GetItemPanel", root.transform);
         SceneKit.Place(panel, 0, 0, 960, 1400);
         var title = SceneKit.Localized("GetItemTitle", panel.transform, "Get Items", 64);
@@ -492,7 +484,7 @@ static class PlayScenes {
 
     // The continue dialog the scene holds (hidden; nothing in the game shows it).
     static void BuildContinueDlg(Transform ui) {
-        var root = FullScreen("ContinueDlg", ui, new Color(0, 0, 0, 0.6f));
+        var root = UIUtil.AddFullScreenImage((RectTransform)ui, "ContinueDlg", new Color(0, 0, 0, 0.6f));
         var text = SceneKit.Localized("ContinueText", root.transform, "Continue?", 64);
         SceneKit.Place(text, 0, 100, 800, 120);
         root.gameObject.AddComponent<ContinueGameDlg>();
@@ -549,7 +541,7 @@ static class PlayScenes {
 
     // The ending after stage 100: transparent until shown; a tap closes it once the frame has flown in.
     static EndingUI BuildEnding(Transform ui) {
-        var root = FullScreen("Ending", ui, new Color(0, 0, 0, 0.7f));
+        var root = UIUtil.AddFullScreenImage((RectTransform)ui, "Ending", new Color(0, 0, 0, 0.7f));
         root.gameObject.AddComponent<CanvasGroup>();
         var frame = SceneKit.Image("EndingFrame", root.transform, "textures/ending_frame");
         SceneKit.Place(frame, 0, 200, 800, 800);

@@ -1,13 +1,11 @@
 // Host part (not a stand-in): the prefabs that src/ loads with Resources.Load, built as the Unity
 // editor would have saved them. Prefabs only the Play scene needs are in PlayScenes.cs.
 using UnityEngine;
-using UnityEngine.UI;
 
 static class Prefabs {
     public static void Register() {
         EngineHost.RegisterPrefab("AudioFx", BuildAudioFx);
         EngineHost.RegisterPrefab("mirolix/SystemData", BuildSystemData);
-        EngineHost.RegisterPrefab("GuidePopup", BuildGuidePopup);
     }
 
     // "AudioFx": AudioSource for the effects and AudioFx with its clips; child "BgmControl" holds the
@@ -44,28 +42,5 @@ static class Prefabs {
         sys.translationsUrl = string.Empty;
         sys.DefaultFont = Resources.Load<Font>("fonts/DefaultFont");
         return root;
-    }
-
-    // "GuidePopup": the help page that PopupMessage shows from the main menu: a dimmed full-screen
-    // root with PopupMessage, a panel with the title, the guide text and the CloseBtn.
-    static GameObject BuildGuidePopup() {
-        var root = SceneKit.Image("GuidePopup", null);
-        SceneKit.Stretch(root);
-        root.color = new Color(0, 0, 0, 0.5f);
-        root.gameObject.AddComponent<PopupMessage>();
-        var panel = SceneKit.Image("Panel", root.transform);
-        SceneKit.Place(panel, 0, 0, 960, 1400);
-        var title = SceneKit.Text("GuideTitle", panel.transform, "How to Play", 64);
-        SceneKit.Place(title, 0, 580, 900, 120);
-        title.color = Color.black;
-        title.gameObject.AddComponent<LocalizedText>().localizedKey = "How to Play";
-        var body = SceneKit.Text("GuideText", panel.transform, "GuidePopup", 44);
-        SceneKit.Place(body, 0, 40, 860, 900);
-        body.color = Color.black;
-        body.gameObject.AddComponent<LocalizedText>().localizedKey = "GuidePopup";
-        var close = SceneKit.Button("CloseBtn", panel.transform, "Close", null);
-        SceneKit.Place(close, 0, -580, 400, 130);
-        SceneKit.LabelOf(close).gameObject.AddComponent<LocalizedText>().localizedKey = "Close";
-        return root.gameObject;
     }
 }

@@ -9,8 +9,6 @@ using UnityEngine;
 public class LogHistory {
     public struct Entry {
         public string condition;
-        public string stackTrace;
-        public LogType type;
     }
 
     static LogHistory instance;
@@ -49,8 +47,6 @@ public class LogHistory {
     void OnLogMessageReceived(string condition, string stackTrace, LogType type) {
         Entry e;
         e.condition = condition;
-        e.stackTrace = stackTrace;
-        e.type = type;
         entries.Add(e);
     }
 }

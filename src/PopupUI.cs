@@ -10,10 +10,6 @@ using UnityEngine.UI;
 public class PopupUI : MonoBehaviour {
     public static readonly string CloseBtnName = "CloseBtn";
 
-    public bool IsShown {
-        get { return gameObject.activeSelf; }
-    }
-
     public void Show() {
         gameObject.SetActive(true);
     }

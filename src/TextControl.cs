@@ -7,8 +7,6 @@ using UnityEngine.UI;
 public class TextControl : MonoBehaviour {
     [System.NonSerialized]
     Text textComp;
-    [System.NonSerialized]
-    int numberValue;
 
     public Text Text {
         get {
@@ -28,11 +26,7 @@ public class TextControl : MonoBehaviour {
     /// Shows the number as plain digits.
     /// </summary>
     public int number {
-        get { return numberValue; }
-        set {
-            numberValue = value;
-            Text.text = value.ToString();
-        }
+        set { Text.text = value.ToString(); }
     }
 
     public Color color {

@@ -57,19 +57,10 @@ namespace JsonIO {
         }
 
         /// <summary>
-        /// The node under the member's DataName (or another of its DataNames); null when absent.
+        /// The node under the member's DataName; null when absent.
         /// </summary>
         static JSONNode FindMember(JSONObject json, FieldProp field) {
-            if (json.HasKey(field.attr.Name)) {
-                return json[field.attr.Name];
-            }
-            var names = Util.NamesOf(field);
-            for (int i = 0; i < names.Length; i++) {
-                if (json.HasKey(names[i].Name)) {
-                    return json[names[i].Name];
-                }
-            }
-            return null;
+            return json.HasKey(field.attr.Name) ? json[field.attr.Name] : null;
         }
 
         static bool ReadValue(JSONNode e, Type t, object current, out object result) {

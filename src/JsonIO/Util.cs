@@ -75,17 +75,6 @@ namespace JsonIO {
             return fields;
         }
 
-        /// <summary>
-        /// Every DataName of the member behind a FieldProp; the reader accepts any of them.
-        /// </summary>
-        internal static DataNameAttribute[] NamesOf(FieldProp field) {
-            MemberInfo m = field.field != null ? (MemberInfo)field.field : field.prop;
-            if (m == null) {
-                return new DataNameAttribute[0];
-            }
-            return (DataNameAttribute[])m.GetCustomAttributes(typeof(DataNameAttribute), true);
-        }
-
         static DataNameAttribute FirstDataName(MemberInfo m) {
             var attrs = m.GetCustomAttributes(typeof(DataNameAttribute), true);
             return attrs.Length > 0 ? (DataNameAttribute)attrs[0] : null;

@@ -73,6 +73,10 @@ namespace UnityEngine {
         }
 
         static void Set(string key, object value) {
+            object old;
+            if (Values.TryGetValue(key, out old) && Equals(old, value)) {
+                return;
+            }
             Values[key] = value;
             Save();
         }
