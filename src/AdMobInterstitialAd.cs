@@ -1,34 +1,25 @@
 using System;
-using UnityEngine;
 
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// An interstitial ad. Each load makes a new InterstitialAd; after one is shown and closed the
-/// next one loads.
+/// An interstitial ad. Each load makes a new InterstitialAd; Show's action gets Finished when it
+/// closes, then the next one loads.
 /// </summary>
-class AdMobInterstitialAd : AdsProvider {
-    readonly string adUnitId;
+class AdMobInterstitialAd : AdMobAd {
     InterstitialAd ad;
-    bool loading;
-    Action<AdsHelper.Result> onResult;
 
-    public AdMobInterstitialAd(string adUnitId) {
-        this.adUnitId = adUnitId;
+    public AdMobInterstitialAd(string adUnitId) : base(adUnitId) {
     }
 
-    public bool IsLoading {
-        get { return loading; }
-    }
-
-    public bool IsLoaded {
+    public override bool IsLoaded {
         get { return ad != null && ad.IsLoaded(); }
     }
 
     /// <summary>
     /// False when an ad is already loading or loaded.
     /// </summary>
-    public bool StartLoad() {
+    public override bool StartLoad() {
         if (loading || IsLoaded) {
             return false;
         }
@@ -43,24 +34,11 @@ class AdMobInterstitialAd : AdsProvider {
         return true;
     }
 
-    /// <summary>
-    /// Without a loaded ad, action gets Failed at once and this returns false; else action gets
-    /// Finished when the ad closes. action may be null.
-    /// </summary>
-    public bool Show(Action<AdsHelper.Result> action) {
-        if (!IsLoaded) {
-            if (action != null) {
-                action(AdsHelper.Result.Failed);
-            }
-            return false;
-        }
-
-        onResult = action;
+    protected override void ShowAd() {
         ad.Show();
-        return true;
     }
 
-    public void Destroy() {
+    public override void Destroy() {
         if (ad != null) {
             ad.OnAdLoaded -= HandleAdLoaded;
             ad.OnAdFailedToLoad -= HandleAdFailedToLoad;
@@ -71,21 +49,7 @@ class AdMobInterstitialAd : AdsProvider {
         loading = false;
     }
 
-    void HandleAdLoaded(object sender, EventArgs args) {
-        loading = false;
-    }
-
-    void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
-        loading = false;
-        Debug.Log("Interstitial ad failed to load: " + args.Message);
-    }
-
     void HandleAdClosed(object sender, EventArgs args) {
-        var action = onResult;
-        onResult = null;
-        if (action != null) {
-            action(AdsHelper.Result.Finished);
-        }
-        StartLoad();
+        OnClosed(AdsHelper.Result.Finished);
     }
 }

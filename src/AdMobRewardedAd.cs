@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 using GoogleMobileAds.Api;
 
@@ -8,15 +7,11 @@ using GoogleMobileAds.Api;
 /// user earned the reward and the ad closed, Skipped when it closed without the reward; then the
 /// next ad loads.
 /// </summary>
-class AdMobRewardedAd : AdsProvider {
-    readonly string adUnitId;
+class AdMobRewardedAd : AdMobAd {
     RewardBasedVideoAd ad;
-    bool loading;
     bool rewarded;
-    Action<AdsHelper.Result> onResult;
 
-    public AdMobRewardedAd(string adUnitId) {
-        this.adUnitId = adUnitId;
+    public AdMobRewardedAd(string adUnitId) : base(adUnitId) {
         ad = RewardBasedVideoAd.Instance;
         ad.OnAdLoaded += HandleAdLoaded;
         ad.OnAdFailedToLoad += HandleAdFailedToLoad;
@@ -24,18 +19,14 @@ class AdMobRewardedAd : AdsProvider {
         ad.OnAdClosed += HandleAdClosed;
     }
 
-    public bool IsLoading {
-        get { return loading; }
-    }
-
-    public bool IsLoaded {
+    public override bool IsLoaded {
         get { return ad != null && ad.IsLoaded(); }
     }
 
     /// <summary>
     /// False when an ad is already loading or loaded, or after Destroy.
     /// </summary>
-    public bool StartLoad() {
+    public override bool StartLoad() {
         if (ad == null || loading || IsLoaded) {
             return false;
         }
@@ -45,28 +36,15 @@ class AdMobRewardedAd : AdsProvider {
         return true;
     }
 
-    /// <summary>
-    /// Without a loaded ad, action gets Failed at once and this returns false. action may be
-    /// null.
-    /// </summary>
-    public bool Show(Action<AdsHelper.Result> action) {
-        if (!IsLoaded) {
-            if (action != null) {
-                action(AdsHelper.Result.Failed);
-            }
-            return false;
-        }
-
+    protected override void ShowAd() {
         rewarded = false;
-        onResult = action;
         ad.Show();
-        return true;
     }
 
     /// <summary>
     /// The singleton ad stays; this provider stops listening to it.
     /// </summary>
-    public void Destroy() {
+    public override void Destroy() {
         if (ad != null) {
             ad.OnAdLoaded -= HandleAdLoaded;
             ad.OnAdFailedToLoad -= HandleAdFailedToLoad;
@@ -77,15 +55,6 @@ class AdMobRewardedAd : AdsProvider {
         loading = false;
     }
 
-    void HandleAdLoaded(object sender, EventArgs args) {
-        loading = false;
-    }
-
-    void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
-        loading = false;
-        Debug.Log("Rewarded ad failed to load: " + args.Message);
-    }
-
     void HandleAdRewarded(object sender, Reward args) {
         rewarded = true;
     }
@@ -93,11 +62,6 @@ class AdMobRewardedAd : AdsProvider {
     void HandleAdClosed(object sender, EventArgs args) {
         var result = rewarded ? AdsHelper.Result.Finished : AdsHelper.Result.Skipped;
         rewarded = false;
-        var action = onResult;
-        onResult = null;
-        if (action != null) {
-            action(result);
-        }
-        StartLoad();
+        OnClosed(result);
     }
 }
