@@ -253,9 +253,8 @@ namespace UnityEngine {
             if (type == typeof(Transform)) return go.transform;
             if (type == typeof(RectTransform)) return ReplaceWithRectTransform(go);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-                foreach (Type t in new Type[] { req.m_Type0 }) {
-                    if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
-                }
+                Type t = req.m_Type0;
+                if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
             }
             Component c = CreateComponent(type, go);
             go.m_Components.Add(c);

@@ -19,7 +19,7 @@ namespace UnityEngine {
         public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; UpdateScreenRect(); } }
         public Camera worldCamera { get { return m_WorldCamera; } set { m_WorldCamera = value; UpdateScreenRect(); } }
         public float planeDistance { get { return m_PlaneDistance; } set { m_PlaneDistance = value; UpdateScreenRect(); } }
-        public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = value; UpdateScreenRect(); } }
+        public float scaleFactor { get { return m_ScaleFactor; } set { if (m_ScaleFactor == value) return; m_ScaleFactor = value; UpdateScreenRect(); } }
 
         bool UsesCamera { get { return m_RenderMode == RenderMode.ScreenSpaceCamera && m_WorldCamera != null; } }
 
