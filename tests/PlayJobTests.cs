@@ -58,6 +58,21 @@ public class PlayJobTests {
     }
 
     [Fact]
+    public void OrderedStageEndsOnTheWrongSaucer() {
+        string save = Host.NewSave("i\tClearedStage\t6", "i\tCurrentStage\t7");
+        string output = Host.Run(save, ToStage + "tap GuideList 540 960; show; tap GuideList 540 960; wait 2.2; show; " +
+            "drag InputArea 890 330 910 200; wait 5.5; show");
+        Assert.Contains("GuideOrder", Host.After(output, "show"));
+        Assert.Contains("UfoText: \"2\"", Host.After(output, "show", 2));
+        string result = Host.After(output, "show", 3);
+        Assert.DoesNotContain("UfoText: \"2\"", result);
+        Assert.Contains("ResultStageText: \"7\"", result);
+        Assert.Contains("FailedText", result);
+        Assert.Contains("CharCountText: \"2/2\"", result);
+        Assert.Contains("i\tClearedStage\t6", Prefs(save));
+    }
+
+    [Fact]
     public void GameItemPausesAndGetItemPopupSellsNothingUnpaid() {
         string save = Host.NewSave("i\tClearedStage\t4", "i\tCurrentStage\t5", "i\tGameItemCount1\t0");
         string output = Host.Run(save, ToStage + "show; click HintOkBtn; wait 2; show; wait 13.5; click GameItemBtn; wait 0.5; show; " +
