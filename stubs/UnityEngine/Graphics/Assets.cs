@@ -1,5 +1,5 @@
 // Stands in for Unity's asset types Material, Shader, Texture, Texture2D, Sprite, Font and Mesh:
-// named state holders with public parameterless constructors (Resources.Load makes blank ones).
+// named state holders; Resources.Load makes blank ones of those with a parameterless constructor.
 using System.Collections.Generic;
 
 namespace UnityEngine {
