@@ -41,12 +41,12 @@ public class AnimatableNumberUi : NumberAnimationContext, IUiHighlightFxContext 
     }
 
     /// <summary>
-    /// firstUpdate forces the int callback even if the integer did not change and suppresses the
+    /// firstUpdate forces the callbacks even if the value did not change and suppresses the
     /// highlight pulse.
     /// </summary>
     void NumberAnimationContext.OnValueChanged(double v, bool firstUpdate) {
         bool dirty = false;
-        if (doubleValue != v) {
+        if (doubleValue != v || firstUpdate) {
             doubleValue = v;
             if (onDoubleValueChanged != null) {
                 onDoubleValueChanged(doubleValue);

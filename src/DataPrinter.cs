@@ -125,7 +125,7 @@ public class DataPrinter {
                             PrintObj(a, group);
                         }
                     } else {
-                        PrintNV(field.attr.Title, a.ToString());
+                        PrintNV(field.attr.Title, System.Convert.ToString(a));
                     }
                 }
             }

@@ -9,6 +9,7 @@ public class DialogUI : MonoBehaviour {
 
     System.Action onHide;
     CanvasGroup canvasGroup;
+    AniUtil.Animation closeAni;
 
     protected virtual void Awake()
     {
@@ -29,6 +30,7 @@ public class DialogUI : MonoBehaviour {
         visible = true;
         this.onHide = onHide;
         gameObject.SetActive(true);
+        if (closeAni != null) closeAni.stopFlag = true;
         
         system.OnOpenDialog(this);
 
@@ -54,7 +56,7 @@ public class DialogUI : MonoBehaviour {
         System.Action tmp = onHide;
         onHide = null;
 
-        AniUtil.StartSmoothLerp(this, 0.5f, (t) =>
+        closeAni = AniUtil.StartSmoothLerp(this, 0.5f, (t) =>
         {
             OnChangeDialogAlpha(1-t);
         }, () =>

@@ -33,12 +33,14 @@ public class EncouragementUI : MonoBehaviour {
 			// and later captures clamp to the last sprite.
 			if (successCount >= 2 && sprites != null) {
 				image.sprite = sprites[Mathf.Min(successCount - 2, sprites.Length - 1)];
+				StopAllCoroutines();
 				StartCoroutine(Animation());
 			}
 		} else {
 			// A wrong capture resets the streak first, then shows the boom sprite.
 			OnFailed(false);
 			image.sprite = boom;
+			StopAllCoroutines();
 			StartCoroutine(BoomAnimation());
 		}
 	}

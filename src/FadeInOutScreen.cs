@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Black full-screen overlay driven by the static calls. There is one per canvas, found again by
-/// child name, and it is destroyed when any fade ends.
+/// child name, and it is destroyed when a fade ends unless its end callback started a new one.
 /// </summary>
 public class FadeInOutScreen : MonoBehaviour
 {
@@ -88,14 +88,16 @@ public class FadeInOutScreen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// endFunc runs while the overlay still covers the screen; the object is destroyed right after.
+	/// endFunc runs while the overlay still covers the screen; the object is destroyed right after,
+	/// unless endFunc started a new fade on it.
 	/// </summary>
 	void EndFade(Action endFunc)
 	{
 		ended = true;
 		if (endFunc != null)
 			endFunc();
-		Destroy(gameObject);
+		if (ended)
+			Destroy(gameObject);
 	}
 
 	IEnumerator UpdateRt(float startAlpha, float endAlpha, float timeLength, Action endFunc)

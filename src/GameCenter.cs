@@ -29,6 +29,7 @@ public class GameCenter : GameCenterBase {
 	}
 
 	public void OnConnectionStatusChanged() {
+		base.OnConnectionStatusChanged ();
 	}
 
 	public void CheckInit() {

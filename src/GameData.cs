@@ -388,20 +388,20 @@ public class GameData : GameDataBase {
             Debug.Log("set lastconnect time with : " + GetCurTime());
             return true;
         } else {
-            // On the first of a month days are compared by day number only.
+            // On the first of a month the dates are compared.
             if (GetCurTime().Day == 1) {
-                if (GetLastConnectTime().Day == 1) {
+                if (GetLastConnectTime().Date == GetCurTime().Date) {
                     // can't popup
                     return false;
                 } else {
                     Debug.Log("get current time. day = " + GetCurTime().AddDays(-1).Day);
                     Debug.Log("last connect time .AddDays(1) = " + GetLastConnectTime().Day);
-                    if (GetCurTime().AddDays(-1).Day == GetLastConnectTime().Day) {
+                    if (GetCurTime().AddDays(-1).Date == GetLastConnectTime().Date) {
                         // 오늘은 1일이고, 지난 접속일은 어제 혹은 더 이전인 경공
                         AddDailyCombo(1);
                         SetLastConnectTime(GetCurTime());
                         return true;
-                    } else if (GetCurTime().AddDays(-1).Day > GetLastConnectTime().Day) {
+                    } else if (GetCurTime().AddDays(-1).Date > GetLastConnectTime().Date) {
                         SetDailyCombo(0);
                         SetLastConnectTime(GetCurTime());
                         return true;
@@ -413,8 +413,8 @@ public class GameData : GameDataBase {
             }
             // 오늘이 1일이 아닌 그 이후일 경우
             else {
-                int iCurDay = GetCurTime().Day;
-                int iLastDay = GetLastConnectTime().Day;
+                int iCurDay = (GetCurTime().Date - DateTime.MinValue).Days;
+                int iLastDay = (GetLastConnectTime().Date - DateTime.MinValue).Days;
 
                 // cond 1 연속 접속
                 if (iCurDay == iLastDay + 1) {

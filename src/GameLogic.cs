@@ -310,7 +310,7 @@ GameLogic {
             { OnGameOver ( ) ; }
             // Time-out waits for a character in flight to land or be captured, so a last throw can
             // still count.
-            if
+            else if
             ( LimitedTime >
              0
              && timeLeft <=
@@ -319,8 +319,7 @@ GameLogic {
             { OnGameOver ( ) ; } } }
 
     /// <summary>
-    /// May be reached more than once in a frame; isGameOver is set before the event so handlers see
-    /// the final state.
+    /// isGameOver is set before the event so handlers see the final state.
     /// </summary>
     void
     OnGameOver ( ) {

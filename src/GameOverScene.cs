@@ -38,10 +38,10 @@ public class GameOverScene : GameSceneControl
             }
             {
                 failedUi.gameObject.SetActive(!gameResult.Result.Succeeded);
-                // Next is offered after a win below the last stage, or on any stage already passed
-                // before.
+                // Next is offered after a win below the last stage, or on any stage below the last
+                // already passed before.
                 playNextBtn.gameObject.SetActive((gameResult.Result.Succeeded && gameResult.Result.Stage < GameValues.MaxStage) ||
-                    gameResult.Result.Stage < LevelPlayData.ClearedStage);
+                    gameResult.Result.Stage < Mathf.Min(LevelPlayData.ClearedStage + 1, GameValues.MaxStage));
             }
             stageText.number = gameResult.Result.Stage;
             // showInstant applies once and is then reset.

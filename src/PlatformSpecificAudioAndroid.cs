@@ -18,9 +18,9 @@ class PlatformSpecificAudioAndroid : PlatformSpecificAudio {
     }
 
     static int GetRingerMode() {
-        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject audioManager = currentActivity.Call<AndroidJavaObject>("getSystemService", "audio");
+        using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject audioManager = currentActivity.Call<AndroidJavaObject>("getSystemService", "audio");
         return audioManager.Call<int>("getRingerMode");
     }
 }

@@ -39,9 +39,9 @@ public class SilentModeChecker : MonoBehaviour
     {
         // This goes through the Android Java bridge, so it only works on Android; elsewhere the
         // exception lands in the loop's catch.
-        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject audioManager = currentActivity.Call<AndroidJavaObject>("getSystemService", "audio");
+        using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject audioManager = currentActivity.Call<AndroidJavaObject>("getSystemService", "audio");
         // AudioManager.RINGER_MODE_NORMAL 2
         // AudioManager.RINGER_MODE_SILENT 0
         // AudioManager.RINGER_MODE_VIBRATE 1

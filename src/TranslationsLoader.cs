@@ -47,6 +47,13 @@ public class TranslationsLoader
 
         yield return www;
 
+        data.isLoading = false;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            data.loadingError = www.error;
+            yield break;
+        }
+
         string txt = www.text;
 
         // Wrap in try/catch so a formatting exception doesn't leave us hanging in a coroutine.

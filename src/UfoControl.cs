@@ -69,10 +69,10 @@ public class UfoControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This is not one of Unity's collision messages, so only OnCollisionEnter2D is called by the
-	/// engine.
+	/// A contact that goes on is checked again, so a character that first touched the side can
+	/// still be captured.
 	/// </summary>
-	void OnCollisionStage2D(Collision2D col) {
+	void OnCollisionStay2D(Collision2D col) {
 		var fc = col.collider.GetComponent<FlyingCharacter>();
 		if (fc) {
 			OnContact(fc, col);

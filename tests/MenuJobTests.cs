@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -44,6 +45,11 @@ public class MenuJobTests {
 
         output = Host.Run(save, "wait 2; show");
         Assert.DoesNotContain("BonusRewardBtn", Host.After(output, "show"));
+
+        // back two months later on the day number after the last connect: the streak starts again
+        save = Host.NewSave("i\tClearedStage\t5", "i\tDAILYCOMBO\t3", "s\tLASTCONNECTTIME\t" + DateTime.Now.AddMonths(-2).AddDays(-1));
+        output = Host.Run(save, "wait 2; click BonusRewardBtn");
+        Assert.Contains("hint count : 7", output);
     }
 
     [Fact]

@@ -295,6 +295,25 @@ public class RuleTests {
     }
 
     [Fact]
+    public void GameCenter_SignsInAtStart_LogoutTellsListeners() {
+        RuleKit.Engine();
+        RuleKit.SetStatic(typeof(GameCenter), "instance", null);
+        try {
+            var gc = GameCenter.Instance;
+            for (int i = 0; i < 10; i++) EngineHost.RunFrame(1 / 60f);
+            Assert.True(gc.IsConnected);
+            int changes = 0;
+            gc.onConnectionStatusChanged += () => changes++;
+            gc.Logout();
+            Assert.Equal(1, changes);
+            Assert.False(gc.IsConnected || GameData.Instance.AutoLoginFlag);
+        } finally {
+            Social.Active = null;
+            RuleKit.SetStatic(typeof(GameCenter), "instance", null);
+        }
+    }
+
+    [Fact]
     public void AchievementsMgr_ReportsEachGoalCrossedByClearedEscapes_OnlyWhenSignedIn() {
         RuleKit.Engine();
         RuleKit.SetStatic(typeof(GameCenter), "instance", null);

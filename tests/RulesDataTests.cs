@@ -209,6 +209,10 @@ public class RulesDataTests {
             Assert.Equal("Hola", online.GetTextValue("Hello"));
             Assert.Equal(1, updates);
         }
+        online.LoadData(SystemLanguage.Spanish, url, true); // no server: the download fails
+        RunUntil(() => !online.isLoading);
+        Assert.NotEqual("", online.loadingError);
+        Assert.Equal("Hola", online.GetTextValue("Hello"));
 
         string cache = Path.Combine(dir, "TranslationsData_Spanish");
         Assert.True(File.Exists(cache));

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.WWW: downloads its address for real with HttpClient on a
 // background task. It is a CustomYieldInstruction, so a coroutine that yields it waits until the
-// download is done. A failed download leaves text empty.
+// download is done. A failed download leaves text empty and error set; an error status sets error
+// and keeps the body as text.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -13,6 +14,7 @@ namespace UnityEngine {
         private readonly string address;
         private volatile bool done;
         private byte[] data;
+        private volatile string failure;
 
         public WWW(string url) {
             address = url;
@@ -23,15 +25,21 @@ namespace UnityEngine {
             try {
                 using (var response = await client.GetAsync(address).ConfigureAwait(false)) {
                     data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode) {
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
                 }
-            } catch (Exception) {
+            } catch (Exception e) {
                 // A failed download leaves no data.
+                failure = e.Message;
             } finally {
                 done = true;
             }
         }
 
         public override bool keepWaiting { get { return !done; } }
+
+        public string error { get { return done ? failure : null; } }
 
         public string text {
             get {

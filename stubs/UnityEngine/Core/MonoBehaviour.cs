@@ -24,6 +24,7 @@ namespace UnityEngine {
         }
 
         public void StopCoroutine(Coroutine routine) { CoroutineRunner.Stop(this, routine); }
+        public void StopAllCoroutines() { CoroutineRunner.StopAll(this); }
 
         public void Invoke(string methodName, float time) { InvokeTimers.Add(this, methodName, time); }
         public void CancelInvoke(string methodName) { InvokeTimers.Cancel(this, methodName); }
