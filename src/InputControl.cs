@@ -221,7 +221,7 @@ MonoBehaviour {
     bool
     SetInputPositionFromScreen (
     Vector2
-    v ) {
+    screenPos ) {
         var
         cam =
         Camera .
@@ -230,7 +230,7 @@ MonoBehaviour {
         ray =
         cam .
         ScreenPointToRay (
-        v ) ;
+        screenPos ) ;
         inputPosition =
         ( Vector2 )
         ( ray .
@@ -258,25 +258,25 @@ MonoBehaviour {
         worldV +=
         inputPosition ;
         var
-        vv =
+        clampedScreenPos =
         RectTransformUtility .
         WorldToScreenPoint (
         cam ,
         worldV ) ;
 
         Vector2
-        v3 ;
+        localPos ;
         if
         ( RectTransformUtility .
         ScreenPointToLocalPointInRectangle (
         Rect ,
-        vv ,
+        clampedScreenPos ,
         cam ,
         out
-        v3 ) )
+        localPos ) )
         {
             inputPositionForUi =
-            v3 ;
+            localPos ;
             UpdateLine ( ) ;
             return
             true ; }

@@ -52,7 +52,7 @@ public class LevelPlayData
     /// </summary>
     static readonly double GameItemCoolTimeLength = 5 * 60;
     static readonly string GameItemTimeKey = "GameItemTime1";
-    static readonly string AdditoinalGameItemCountKey = "GameItemCount1";
+    static readonly string AdditionalGameItemCountKey = "GameItemCount1";
 
     private static double GetGameItemTime()
     {
@@ -80,10 +80,10 @@ public class LevelPlayData
         get
         {
             double limitTime = GetGameItemTime() + GameItemCoolTimeLength;
-            double remainingTime = TimeManager.Now;
-            if (remainingTime < limitTime)
+            double now = TimeManager.Now;
+            if (now < limitTime)
             {
-                return (float)(limitTime- remainingTime);
+                return (float)(limitTime- now);
             }
             return 0;
         }
@@ -102,9 +102,9 @@ public class LevelPlayData
         // Every use restarts the cooldown, even when a stored item was used up.
         if (CanUseGameItem)
         {
-            if (AdditoinalGameItemCount > 0)
+            if (AdditionalGameItemCount > 0)
             {
-                AdditoinalGameItemCount--;
+                AdditionalGameItemCount--;
             }
             SetGameItemTime(TimeManager.Now);
             return true;
@@ -112,16 +112,16 @@ public class LevelPlayData
         return false;
     }
 
-    private static int AdditoinalGameItemCount
+    private static int AdditionalGameItemCount
     {
         get
         {
             // New players start with 5 stored items.
-            return PlayerPrefs.GetInt(AdditoinalGameItemCountKey, 5);
+            return PlayerPrefs.GetInt(AdditionalGameItemCountKey, 5);
         }
         set
         {
-            PlayerPrefs.SetInt(AdditoinalGameItemCountKey, value);
+            PlayerPrefs.SetInt(AdditionalGameItemCountKey, value);
         }
     }
 
@@ -129,7 +129,7 @@ public class LevelPlayData
     {
         get
         {
-            var n = AdditoinalGameItemCount;
+            var n = AdditionalGameItemCount;
             // With no stored items, one free item is available once the cooldown has run out.
             if (n <= 0 && GameItemCoolTime <= 0)
             {
@@ -141,12 +141,12 @@ public class LevelPlayData
 
     public static void AddGameItemCount(int v)
     {
-        AdditoinalGameItemCount += v;
+        AdditionalGameItemCount += v;
     }
 
     public static void ClearGameItemCount()
     {
-        AdditoinalGameItemCount = 0;
+        AdditionalGameItemCount = 0;
         SetGameItemTime(0);
     }
 }

@@ -33,16 +33,16 @@ public static class MeshRendererUtil
 
 	public static MeshRenderer AddQuadMesh(GameObject g)
 	{
-		var animer = g.GetOrAddComponent<MeshFilter>();
-		var anim = g.GetOrAddComponent<MeshRenderer>();
+		var meshFilter = g.GetOrAddComponent<MeshFilter>();
+		var meshRenderer = g.GetOrAddComponent<MeshRenderer>();
 
-		animer.sharedMesh = QuadMesh;
+		meshFilter.sharedMesh = QuadMesh;
 		// The renderer starts disabled, so callers must enable it. Shadows are off.
-		anim.enabled = false;
-		anim.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
-		anim.receiveShadows = false;
+		meshRenderer.enabled = false;
+		meshRenderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+		meshRenderer.receiveShadows = false;
 
-		return anim;
+		return meshRenderer;
 	}
 
 	public static Renderer CreateQuad(Transform parent, string name, Vector3 pos, Vector3 scale)

@@ -99,7 +99,6 @@ public class PlayScene : SceneScript
     }
 
     public void OnGameOver(){
-        var gameResult = GameData.Instance.lastGameResult;
         SwitchToGameOverScene();
     }
 

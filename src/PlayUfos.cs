@@ -126,14 +126,11 @@ UfoLineInfoContext {
         gameLogic .
         IsWideUfo (
         ufoIndex ) ? "characters/onb" : "characters/on" ;
-        var
-        ufo =
+        return
         Resources .
         Load <
         Sprite > (
-        $"{path}{id}" ) ;
-        return
-        ufo ; }
+        $"{path}{id}" ) ; }
 
     /// <summary>
     /// Copies are named from 1 for easier reading in the scene hierarchy.
@@ -348,16 +345,16 @@ UfoLineInfoContext {
         foreach
         (
         var
-        ufo
+        entry
         in
         entries )
         {
             if
-            ( ufo .
+            ( entry .
              ufoIndex ==
              ufoIndex )
             {
-                ufo .
+                entry .
                 FlyAway (
                 ufoIndex ,
                 charIndex ,

@@ -30,7 +30,7 @@ public class PlayView : MonoBehaviour {
 	public void OnGameStart(GameLogic gameLogic) {
 		this.gameLogic = gameLogic;
 		gameLogic.onTimeLapse += OnTimeLapse;
-		gameLogic.onCaptured += (int a, int b, bool correct) => {
+		gameLogic.onCaptured += (int ufoIndex, int charIndex, bool correct) => {
 			encouragement.OnCapture(correct);
 		};
 		gameLogic.onFailed += encouragement.OnFailed;

@@ -12,11 +12,11 @@ public class SecureInt
 		this.Value = 0;
 	}
 
-	public void Update(int oldVal, int newVal, int newSeq)
+	public void Update(int oldMgrSeq, int newMgrSeq, int newSeq)
 	{
-		var decodedVal = decodeVal(encoded, oldVal);
+		var decodedVal = decodeVal(encoded, oldMgrSeq);
 		this.seq = newSeq;
-		this.encoded = encodeVal(decodedVal, newVal);
+		this.encoded = encodeVal(decodedVal, newMgrSeq);
 		this.checkVal = calcCheckVal(decodedVal);
 	}
 

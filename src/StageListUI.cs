@@ -63,9 +63,9 @@ public class StageListUI : MonoBehaviour {
     void UpdateView() {
         // First visible stage. At currentStagef 4.2 this is ceil(0.7) = 1, so the slots show
         // stages 1 to 7 at offsets -3.2 to 2.8.
-        int curStage = Mathf.CeilToInt(currentStagef - StageListUI.VisibleDistance);
+        int firstStage = Mathf.CeilToInt(currentStagef - StageListUI.VisibleDistance);
         for (int i = 0; i < NumVisibleItems; i++) {
-            int s = curStage + i;
+            int s = firstStage + i;
             float d = s - currentStagef;
             // SmoothStep clamps, so the centre slot gets scale1 and slots one or more stages away
             // get scale2.
@@ -128,8 +128,7 @@ public class StageListUI : MonoBehaviour {
     }
 
     int PositionToInt(float f) {
-        int roundV = Mathf.RoundToInt(f);
-        return LimitStage((int)roundV);
+        return LimitStage(Mathf.RoundToInt(f));
     }
 
     public void EndDrag() {

@@ -89,13 +89,12 @@ public class StateMachine<STATE, COMMAND> {
     /// handlers run in registration order.
     /// </summary>
     public StateMachine<STATE, COMMAND> On(COMMAND command, System.Action action) {
-        COMMAND z = command;
         CommandAction commandAction = null;
-        actions.TryGetValue(z, out commandAction);
+        actions.TryGetValue(command, out commandAction);
         if (commandAction == null) {
             commandAction = new CommandAction();
             commandAction.command = command;
-            actions.Add(z, commandAction);
+            actions.Add(command, commandAction);
         }
 
         commandAction.OnAction(action);
@@ -122,17 +121,17 @@ public class StateMachine<STATE, COMMAND> {
     /// </summary>
     public StateMachine<STATE, COMMAND> On(STATE state, COMMAND command, STATE nextState, System.Action action = null) {
         Tuple<STATE, COMMAND> condition = Tuple.Create(state, command);
-        Transition transion = null;
-        transitions.TryGetValue(condition, out transion);
-        if (transion == null) {
-            transion = new Transition();
-            transion.command = command;
-            transion.prevState = state;
-            transion.nextState = nextState;
-            transitions.Add(condition, transion);
+        Transition transition = null;
+        transitions.TryGetValue(condition, out transition);
+        if (transition == null) {
+            transition = new Transition();
+            transition.command = command;
+            transition.prevState = state;
+            transition.nextState = nextState;
+            transitions.Add(condition, transition);
         }
 
-        transion.OnAction(action);
+        transition.OnAction(action);
         return this;
     }
 

@@ -33,7 +33,7 @@ public static class UIUtil
 		rt.anchoredPosition = Vector2.zero;
 		rt.sizeDelta = Vector2.zero;
 
-		var cr = g.AddComponent<CanvasRenderer>();
+		g.AddComponent<CanvasRenderer>();
 		var img = g.AddComponent<Image>();
 		img.color = color;
 
@@ -76,7 +76,7 @@ public static class UIUtil
 	{
 		var g = new GameObject();
 		var rt = g.AddComponent<RectTransform>();
-		var cr = g.AddComponent<CanvasRenderer>();
+		g.AddComponent<CanvasRenderer>();
 		rt.SetParent(parent);
 		rt.localPosition = Vector3.zero;
 		rt.localRotation = Quaternion.identity;
@@ -113,8 +113,7 @@ public static class UIUtil
 			return 1.0f;
 		}
 		var rt = canvas.GetComponent<RectTransform>();
-		var ppi = rt.rect.height / canvas.pixelRect.height;
-		return ppi;
+		return rt.rect.height / canvas.pixelRect.height;
 	}
 
 	public static void FadeFromTo(MonoBehaviour mb, GameObject g, float fromValue, float toValue, float time, Action oncomplete = null)
