@@ -11,8 +11,7 @@ public class AchievementsMgr {
     }
 
     public int GetNumRewards() {
-        int numRewards = 0;
-        return numRewards;
+        return 0;
     }
 	
     public void OnGameOver(GameResult result) {

@@ -101,19 +101,19 @@ public class NumberAnimation {
     double speed;
     double targetSpeed;
 
-    int changeTime;
+    int changeCount;
 
     public NumberAnimation(NumberAnimationContext context) {
         this.context = context;
-        this.changeTime = 0;
+        this.changeCount = 0;
     }
 
     // public
     public void SetValue(double v) {
-        ++changeTime;
+        ++changeCount;
         targetValue = v;
         // The first value ever set is applied at once with no animation.
-        if (changeTime == 1) {
+        if (changeCount == 1) {
             // 첫번째 값은 강제로 새 값으로 갱신한다.
             StopAnimation();
             FireValueChanged(true);

@@ -160,10 +160,10 @@ public class CharControl : MonoBehaviour {
 			showFxAni.time += deltaTime;
 
 			// Fx alpha holds at 1 for the first half of timeLength, then eases to 0 over the
-			// second half; e.g. timeLength 1.0, time 0.75 gives ataa 0.5 and alpha 0.5.
-			float ataa = Mathf.Clamp01(showFxAni.time / showFxAni.timeLength * 2.0f - 1.0f);
+			// second half; e.g. timeLength 1.0, time 0.75 gives fadeProgress 0.5 and alpha 0.5.
+			float fadeProgress = Mathf.Clamp01(showFxAni.time / showFxAni.timeLength * 2.0f - 1.0f);
 
-			fxRenderer.color = Color.white.WithA(Mathf.SmoothStep(1, 0, ataa));
+			fxRenderer.color = Color.white.WithA(Mathf.SmoothStep(1, 0, fadeProgress));
 
 			if (showFxAni.time >= showFxAni.timeLength)
 			{

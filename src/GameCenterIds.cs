@@ -2,21 +2,16 @@ using System.Reflection;
 
 internal static class GameCenterIds {
 	public static string Name(string id) {
-		string name = FindNameOf (id);
-		return name;
+		return FindNameOf (id);
 	}
 
 	private static string FindNameOf(string id) {
-		string name = id.ToString();
-
-		var t = typeof(GPGSIds);
-		var fieldInfo = t.GetField(name, BindingFlags.Public | BindingFlags.Static);
+		var fieldInfo = typeof(GPGSIds).GetField(id, BindingFlags.Public | BindingFlags.Static);
 
 		if(fieldInfo == null) {
 			return string.Empty;
 		}
-		string ret = fieldInfo.GetValue(null).ToString();
-		return ret;
+		return fieldInfo.GetValue(null).ToString();
 	}
 
 	public static string LeaderboardId() {

@@ -100,7 +100,7 @@ public class GameData : GameDataBase {
     /// <summary>
     /// One slot per game mode id from 0 to 101; a GameMode cast outside that range throws.
     /// </summary>
-    int[] playCounts = new int[102];
+    int[] playCounts = new int[(int)GameMode.ModeCount];
 	
     public static GameData Instance {
         get {
@@ -254,7 +254,7 @@ public class GameData : GameDataBase {
     protected override void LoadGameData() {
         base.LoadGameData();
 
-        for (int index = 0; index < 102; ++index) {
+        for (int index = 0; index < (int)GameMode.ModeCount; ++index) {
             GameMode m = (GameMode)index;
             // Keys use the enum name, so a mode renamed in GameMode loses its stored count.
             playCounts[index] = PlayerPrefs.GetInt("PlayCount" + m.ToString(), 0);
@@ -262,7 +262,7 @@ public class GameData : GameDataBase {
     }
 
     protected override void SaveGameData() {
-        for (int index = 0; index < 102; ++index) {
+        for (int index = 0; index < (int)GameMode.ModeCount; ++index) {
             GameMode m = (GameMode)index;
             PlayerPrefs.SetInt("PlayCount" + m.ToString(), playCounts[index]);
         }

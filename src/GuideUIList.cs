@@ -33,11 +33,11 @@ public class GuideUIList : MonoBehaviour {
 		this.stage = gameLogic.Stage;
 
 		var data = GameStages.At(gameLogic.Stage);
-		var prevCategory = data.Category;
+		var category = data.Category;
 		var prevData = GameStages.At(gameLogic.Stage - 1);
 		// A guide shows only on stage 1 or when the category differs from the previous stage's
 		// category.
-		if (gameLogic.Stage > 1 && prevCategory == prevData.Category) {
+		if (gameLogic.Stage > 1 && category == prevData.Category) {
 			return;
 		}
 		if (currentList == null) {
@@ -51,19 +51,19 @@ public class GuideUIList : MonoBehaviour {
 			currentList.Add(guideGame);
 		}
 
-		if (prevCategory.StartsWith("/count/radio")) {
+		if (category.StartsWith("/count/radio")) {
 			guideTriyCount.countText.number = data.limitedTries;
 			currentList.Add(guideTriyCount);
-		} else if (prevCategory.StartsWith("/count/order/radio")) {
+		} else if (category.StartsWith("/count/order/radio")) {
 			guideTriyCountAndOrder.countText.number = data.limitedTries;
 			currentList.Add(guideTriyCountAndOrder);
-		} else if (prevCategory.StartsWith("/time/radio")) {
+		} else if (category.StartsWith("/time/radio")) {
 			guideTime.countText.text = string.Format("{0}s", data.limitedTime);
 			currentList.Add(guideTime);
-		} else if (prevCategory.StartsWith("/time/order/radio")) {
+		} else if (category.StartsWith("/time/order/radio")) {
 			guideTimeAndOrder.countText.text = string.Format("{0}s", data.limitedTime);
 			currentList.Add(guideTimeAndOrder);
-		} else if (prevCategory.StartsWith("/order/radio")) {
+		} else if (category.StartsWith("/order/radio")) {
 			currentList.Add(guideOrder);
 		}
 

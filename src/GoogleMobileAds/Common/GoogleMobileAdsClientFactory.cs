@@ -68,7 +68,7 @@ namespace GoogleMobileAds.Common {
         /// </summary>
         void DestroyBannerView();
 
-    } // interface IBannerCleint
+    } // interface IBannerClient
 
     /// <summary>
     /// Interface to load native express ads.
