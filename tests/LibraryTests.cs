@@ -1,4 +1,4 @@
-// Library parts the scenes hold or call (job 15), DataPrinter (job 12), dialogs and the back key (job 13).
+// Library parts the scenes hold or call, DataPrinter, dialogs and the back key.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,8 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3, 9, 10, 13 and 14, each run through the host program as a player would.
+/// Start, main menu, daily bonus, audio, progress kept across restarts, the back key and the debug
+/// screens, each run through the host program as a player would.
 /// </summary>
 public class MenuJobTests {
     [Fact]

@@ -3,8 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 8, played through the host program: drags at the launcher (screen 890,330) that come
-/// down on a saucer's top, and short drags that only drop the character on the ground.
+/// Stage select, play, the game item, the result screen and Play Games, played through the host
+/// program: drags at the launcher (screen 890,330) that come down on a saucer's top, and short drags
+/// that only drop the character on the ground.
 /// </summary>
 public class PlayJobTests {
     const string ToStage = "wait 3; click EasyBtn; wait 2; click StartBtn; wait 2; ";
